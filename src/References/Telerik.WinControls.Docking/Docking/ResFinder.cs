@@ -1,0 +1,6 @@
+namespace Telerik.WinControls.Docking
+{
+    internal class ResFinder
+    {
+    }
+}
