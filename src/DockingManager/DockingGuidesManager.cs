@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
-using Telerik.WinControls.Docking.Windows;
 using Telerik.WinControls.Docking.Assistance;
 namespace Telerik.WinControls.Docking.Assistance
 {

@@ -1,11 +1,8 @@
 using System;
 using System.Windows.Forms;
-using Telerik.WinControls.Docking.Interfaces;
 using Telerik.WinControls.Docking;
 using System.Runtime.InteropServices;
 using System.Drawing;
-using Telerik.WinControls.Docking.Windows;
-using Telerik.WinControls.Interfaces;
 using Telerik.WinControls.UI;
 
 

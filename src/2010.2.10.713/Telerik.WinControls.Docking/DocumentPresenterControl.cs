@@ -2,9 +2,6 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Telerik.WinControls.Docking.Drawing;
-using Telerik.WinControls.Docking.Primitives;
-using Telerik.WinControls.Docking.Configuration;
 using Telerik.WinControls.Themes.Design;
 using Telerik.WinControls.Design;
 

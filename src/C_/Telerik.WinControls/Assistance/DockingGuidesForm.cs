@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 
 using Telerik.WinControls.UI;
-using Telerik.WinControls.Helpers;
 
 namespace Telerik.WinControls.Docking.Assistance
 {

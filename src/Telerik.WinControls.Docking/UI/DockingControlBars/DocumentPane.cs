@@ -7,9 +7,7 @@ using System.Drawing.Design;
 using System.Drawing.Drawing2D;
 using Telerik.WinControls;
 using Telerik.WinControls.Layouts;
-using Telerik.WinControls.Elements;
 using Telerik.WinControls.Docking;
-using Telerik.WinControls.Docking.Design;
 using System.Reflection;
 using Telerik.WinControls.Primitives;
 

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using Telerik.WinControls;
 using System.Runtime.InteropServices;
-using Telerik.WinControls.Docking.Themes;
 using System.Security.Permissions;
 
 namespace Telerik.WinControls.Docking.Assistance

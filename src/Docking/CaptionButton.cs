@@ -1,0 +1,54 @@
+using System.Drawing;
+using Telerik.WinControls.Primitives;
+
+namespace Telerik.WinControls.Docking
+{
+    /// <summary>
+    /// A small button of a presenter caption (close, pin, drop-down). It shows its Text as a one-character
+    /// glyph, the close glyph unless told otherwise; Click is raised on press or on release, as ClickMode says.
+    /// </summary>
+    public class CaptionButton : RadItem
+    {
+        private const int ButtonSize = 16;
+
+        /// <summary>
+        /// The glyph of a close button, shown by default.
+        /// </summary>
+        public const string CloseGlyph = "\u00D7";
+
+        private TextPrimitive glyph;
+
+        public CaptionButton()
+        {
+            this.Text = CloseGlyph;
+        }
+
+        protected override void CreateChildElements()
+        {
+            base.CreateChildElements();
+
+            this.glyph = new TextPrimitive();
+            this.glyph.Alignment = ContentAlignment.MiddleCenter;
+            this.glyph.Text = this.Text;
+            this.Children.Add(this.glyph);
+
+            this.MinSize = new Size(ButtonSize, ButtonSize);
+        }
+
+        public override string Text
+        {
+            get
+            {
+                return base.Text;
+            }
+            set
+            {
+                base.Text = value;
+                if (this.glyph != null)
+                {
+                    this.glyph.Text = value;
+                }
+            }
+        }
+    }
+}
