@@ -33,7 +33,8 @@ namespace Telerik.WinControls.Docking
             if (m.Msg == WM_KEYDOWN && key == Keys.Tab && (Control.ModifierKeys & Keys.Control) == Keys.Control)
             {
                 Form form = this.manager.FindForm();
-                if (form == null || Form.ActiveForm != form)
+                Control target = Control.FromChildHandle(m.HWnd);
+                if (form == null || target == null || target.FindForm() != form)
                 {
                     if (this.selector == null || !this.selector.IsVisible)
                     {
@@ -51,8 +52,11 @@ namespace Telerik.WinControls.Docking
                 {
                     this.selector.ShowSelector(form);
                 }
+                else
+                {
+                    this.selector.OnSelectNextWindow();
+                }
 
-                this.selector.OnSelectNextWindow();
                 return true;
             }
 

@@ -170,6 +170,25 @@ namespace Telerik.WinControls.UI
             }
         }
 
+        /// <summary>
+        /// The items one under the other: the widest item's width, their heights added.
+        /// </summary>
+        public override Size GetPreferredSizeCore(Size proposedSize)
+        {
+            Size size = new Size(this.Padding.Horizontal, this.Padding.Vertical);
+            foreach (RadElement child in this.Children)
+            {
+                if (child.Visibility != ElementVisibility.Collapsed)
+                {
+                    Size item = child.GetPreferredSize(proposedSize);
+                    size.Width = Math.Max(size.Width, item.Width + child.Margin.Horizontal + this.Padding.Horizontal);
+                    size.Height += item.Height + child.Margin.Vertical;
+                }
+            }
+
+            return size;
+        }
+
         public override void PerformLayoutCore(RadElement affectedElement)
         {
             Rectangle client = this.ClientRectangle;
