@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Telerik.WinControls.Primitives;
@@ -71,7 +72,8 @@ namespace Telerik.WinControls.Docking
             CaptionButton button = new CaptionButton();
             button.Class = className;
             button.Text = glyph;
-            button.ClickMode = ClickMode.Release;
+            // on press: the caption's MouseDown starts a drag that captures the mouse, so no release reaches the button
+            button.ClickMode = ClickMode.Press;
             button.Alignment = ContentAlignment.MiddleRight;
             this.Children.Add(button);
             return button;
@@ -200,6 +202,18 @@ namespace Telerik.WinControls.Docking
             }
         }
 
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            // activating the window (not only the presenter) deactivates the other presenters
+            IDockable dockable = this.GetActiveDockable();
+            if (dockable != null)
+            {
+                dockable.Activate();
+            }
+
+            base.OnMouseDown(e);
+        }
+
         private IDockable GetActiveDockable()
         {
             LayoutList list = this.owner != null ? this.owner.LayoutList : null;
@@ -264,9 +278,21 @@ namespace Telerik.WinControls.Docking
         private void closeButton_Click(object sender, EventArgs e)
         {
             IDockable dockable = this.GetActiveDockable();
-            if (dockable != null && dockable.DockManager != null)
+            if (dockable == null || dockable.DockManager == null)
             {
-                dockable.DockManager.Hide(dockable);
+                return;
+            }
+
+            ISupportDockingInternal support = dockable as ISupportDockingInternal;
+            if (support != null && support.RaiseClosing(dockable, new CancelEventArgs()))
+            {
+                return;
+            }
+
+            dockable.DockManager.Hide(dockable);
+            if (support != null && dockable.DockState == DockState.Hidden)
+            {
+                support.RaiseClosed(dockable, EventArgs.Empty);
             }
         }
 

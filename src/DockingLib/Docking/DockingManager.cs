@@ -1216,6 +1216,7 @@ namespace Telerik.WinControls.Docking
                 while (localDockables.Count > 0)
                 {
                     primarySite.Remove(localDockables[0]);
+                    managedDockables.Add(localDockables[0]);
                     localDockables.RemoveAt(0);
                 }
             }
