@@ -489,6 +489,10 @@ namespace Telerik.WinControls.Docking.Assistance
 			set
 			{
 				this.themeName = value;
+				for (int i = 0; i < guides.Count; i++)
+				{
+					guides[i].radDockingGuidesControl1.ThemeName = value;
+				}
 			}
 		}
 
