@@ -776,6 +776,8 @@ namespace Telerik.WinControls.Docking
 
                 if (this.list.ActiveElement == null)
                     this.list[0].Activate();
+                else
+                    list_ActiveElementChanged(this.list, null);
             }
 
             if ( site!=null) (this.site as DockSite).Deactivate(null, true);

@@ -14,6 +14,7 @@ namespace Telerik.WinControls.Docking
 
         private DockingManager manager;
         private DockSite dockSite;
+        private bool filled;
 
         public FloatContainer(DockingManager manager)
         {
@@ -27,6 +28,7 @@ namespace Telerik.WinControls.Docking
             this.dockSite = new DockSite();
             this.dockSite.DockingManager = manager;
             this.dockSite.Dock = DockStyle.Fill;
+            this.dockSite.Layout += new LayoutEventHandler(this.DockSiteLayout);
             this.Controls.Add(this.dockSite);
         }
 
@@ -58,6 +60,51 @@ namespace Telerik.WinControls.Docking
         public void InitializeSite(DockSite site)
         {
             this.dockSite.DockingManager = this.manager;
+        }
+
+        /// <summary>
+        /// The close box hides the windows; the manager's DisposeFloatingSite (or its owner closing) closes the form.
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            base.OnFormClosing(e);
+
+            if (e.CloseReason == CloseReason.UserClosing && this.manager != null && this.Owner != null && this.manager.DockingSites.Contains(this.dockSite))
+            {
+                e.Cancel = true;
+                foreach (IDockable dockable in this.dockSite.ManagedDockables)
+                {
+                    this.dockSite.Hide(dockable);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Follows the site's windows: closes the form once the last one has left, hides it while none is shown.
+        /// </summary>
+        private void DockSiteLayout(object sender, LayoutEventArgs e)
+        {
+            DockableWindowCollection dockables = this.dockSite.ManagedDockables;
+            if (dockables.Count == 0)
+            {
+                if (this.filled && this.manager != null)
+                {
+                    this.manager.DisposeFloatingSite(this.dockSite);
+                }
+                return;
+            }
+
+            this.filled = true;
+            bool shown = false;
+            foreach (IDockable dockable in dockables)
+            {
+                shown = shown || dockable.DockState != DockState.Hidden;
+            }
+
+            if (this.Created)
+            {
+                this.Visible = shown;
+            }
         }
 
         protected override void Dispose(bool disposing)

@@ -144,6 +144,8 @@ namespace Telerik.WinControls.Docking
         void form_MdiChildActivate(object sender, EventArgs e)
         {
             Form form = this.form.ActiveMdiChild;
+            if (form != null)
+                manager.OnMdiChildActivateInternal(form, e);
 
             for (int i = 0; i < manager.Documents.Count; i++)
             {
@@ -164,7 +166,8 @@ namespace Telerik.WinControls.Docking
                 //Reparent the form to the document content...
                 if (this.tdiContainer) //...for TDI docking style
                 {
-                    documentPane.Controls.Add(form);
+                    while (form.Controls.Count > 0)
+                        documentPane.Controls.Add(form.Controls[0]);
                 }//...for MDI docking style
                 else
                 {
@@ -183,7 +186,7 @@ namespace Telerik.WinControls.Docking
         /// </summary>
         public void Dispose()
         {
-            for (int i = 0; i < manager.Documents.Count; i++)
+            for (int i = manager.Documents.Count - 1; i >= 0; i--)
             {
                 if (manager.Documents[i] is DocumentPane && ((DocumentPane)manager.Documents[i]).MdiChildInternal != null)
                 {
