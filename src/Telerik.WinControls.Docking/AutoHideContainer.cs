@@ -127,6 +127,8 @@ namespace Telerik.WinControls.Docking {
 		{
 			popup = new AutoHidePanel();
 			popup.Activate += new EventHandler(this.popup_Activate);
+			popup.Enter += new EventHandler(this.popup_Enter);
+			popup.Leave += new EventHandler(this.popup_Leave);
 
 			dockContainer = new AutoHideContent();
 			this.Controls.Add(dockContainer);
@@ -169,6 +171,20 @@ namespace Telerik.WinControls.Docking {
 		private void popup_Activate(object sender, EventArgs e)
 		{
 			ActivateTab(popup.Tab.Content as Control);
+		}
+
+		// Mono sends no WM_MOUSEACTIVATE: focus entering the panel activates its window, focus leaving hides it
+		private void popup_Enter(object sender, EventArgs e)
+		{
+			popup.Active = true;
+			popup_Activate(sender, e);
+		}
+
+		private void popup_Leave(object sender, EventArgs e)
+		{
+			popup.Active = false;
+			this.activeTab = null;
+			HidePopup();
 		}
 		#endregion
 
@@ -382,6 +398,7 @@ namespace Telerik.WinControls.Docking {
 					{
 						if(this.popup.Visible)
 							this.popup.Visible = false;
+						this.hoverTimer.Stop();
 
 						for(int i = 0; i < list.Count; i++)
 						{
@@ -397,10 +414,10 @@ namespace Telerik.WinControls.Docking {
 								}
 								
 								if(tabStrip.TabGroups[tabGroupIndex].Tabs.Count == 0)
+								{
 									tabStrip.TabGroups.RemoveAt(tabGroupIndex);
-								
-								if(tabStrip.TabGroups.Count == 0)
 									return;
+								}
 							}
 							else
 							{

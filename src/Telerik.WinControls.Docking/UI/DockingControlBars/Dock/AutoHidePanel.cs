@@ -152,6 +152,15 @@ namespace Telerik.WinControls.Docking
             }
         }
 
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            // Mono's layout of the parent docks a control by its (here overridden) Dock: the container sets the bounds
+            if (specified != BoundsSpecified.None)
+            {
+                base.SetBoundsCore(x, y, width, height, specified);
+            }
+        }
+
         protected override void OnLayout(LayoutEventArgs levent)
         {
             if (tab != null)

@@ -1,0 +1,173 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Telerik.WinControls.Docking.Tests
+{
+    public class AutoHideTests
+    {
+        private static AutoHideTabStrip Strip(DockingManager manager, DockStyle side)
+        {
+            foreach (Control control in manager.Controls)
+            {
+                AutoHideTabStrip strip = control as AutoHideTabStrip;
+                if (strip != null && strip.Dock == side)
+                {
+                    return strip;
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>Runs the message loop for a while: the hover timer waits 300 ms.</summary>
+        private static void Wait(int milliseconds)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < milliseconds)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>Moves the pointer on screen over a control's point and lets the form see it.</summary>
+        private static void Hover(Control control, Point point)
+        {
+            Cursor.Position = control.PointToScreen(point);
+            Wait(600);
+        }
+
+        private static void Mouse(Control control, string method, Point point)
+        {
+            MethodInfo handler = typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { typeof(MouseEventArgs) }, null);
+            handler.Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0) });
+        }
+
+        [Fact]
+        public void AutoHideMovesThePresentersWindowsToTabsOnTheStripOfItsSide()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DockPanel output = shown.Panel("Output");
+                shown.Manager.SetDock(output, DockPosition.Bottom);
+                shown.Manager.SetDock(shown.Panel("Props"), output, DockPosition.Fill);
+                Control presenter = (Control)output.DefaultPresenter;
+                shown.Pump();
+
+                shown.Manager.Hide(output, true);
+                shown.Pump();
+
+                AutoHideTabStrip strip = Strip(shown.Manager, DockStyle.Bottom);
+                Assert.False(presenter.Visible);
+                Assert.True(strip.Visible);
+                Assert.Equal(new[] { "Output", "Props" }, new[] { strip.Items[0].Text, strip.Items[1].Text });
+                Assert.False(Strip(shown.Manager, DockStyle.Left).Visible);
+            }
+        }
+
+        [Fact]
+        public void HoveringATabSlidesThePanelOutAndLeavingHidesIt()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DockPanel explorer = shown.Panel("Explorer");
+                shown.Manager.SetDock(explorer, DockPosition.Left);
+                explorer.DockState = DockState.AutoHide;
+                shown.Pump();
+                AutoHideTabStrip strip = Strip(shown.Manager, DockStyle.Left);
+                AutoHidePanel panel = shown.Manager.AutoHidePanel;
+
+                Hover(strip, new Point(10, 25));
+                Assert.True(panel.Visible);
+                Assert.Equal(strip.Right, panel.Left);
+                Assert.True(explorer.Visible && explorer.Parent == panel);
+
+                Hover(shown.Form, new Point(500, 200));
+                Assert.False(panel.Visible);
+            }
+        }
+
+        [Fact]
+        public void DraggingThePanelsInnerEdgeResizesItAndTheSizeIsKept()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DockPanel explorer = shown.Panel("Explorer");
+                shown.Manager.SetDock(explorer, DockPosition.Left);
+                shown.Manager.Hide(explorer, true);
+                shown.Pump();
+                AutoHideTabStrip strip = Strip(shown.Manager, DockStyle.Left);
+                AutoHidePanel panel = shown.Manager.AutoHidePanel;
+                Hover(strip, new Point(10, 25));
+                int width = panel.Width;
+
+                Point grip = new Point(width - 2, 100);
+                Cursor.Position = panel.PointToScreen(grip);
+                Mouse(panel, "OnMouseDown", grip);
+                Cursor.Position = panel.PointToScreen(new Point(width + 98, 100));
+                Mouse(panel, "OnMouseMove", new Point(width + 98, 100));
+                Mouse(panel, "OnMouseUp", new Point(width + 98, 100));
+
+                Assert.Equal(width + 100, panel.Width);
+                Assert.Equal(panel.Size, explorer.AutoHideSize);
+                Hover(shown.Form, new Point(500, 200));
+                Assert.False(panel.Visible);
+                Hover(strip, new Point(10, 25));
+                Assert.Equal(width + 100, panel.Width);
+            }
+        }
+
+        [Fact]
+        public void DockingBackRemovesTheTabAndTextChangesShowOnIt()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DockPanel output = shown.Panel("Output");
+                shown.Manager.SetDock(output, DockPosition.Bottom);
+                shown.Manager.Hide(output, true);
+                shown.Pump();
+                AutoHideTabStrip strip = Strip(shown.Manager, DockStyle.Bottom);
+
+                output.Text = "Build";
+                Assert.Equal("Build", strip.Items[0].Text);
+
+                output.DockState = DockState.Docked;
+                shown.Pump();
+                Assert.True(((Control)output.DefaultPresenter).Visible);
+                Assert.Equal(0, strip.Items.Count);
+                Assert.False(strip.Visible);
+            }
+        }
+
+        [Fact]
+        public void DockingBackTheLastGroupOfAStripKeepsTheOtherGroups()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DockPanel output = shown.Panel("Output");
+                DockPanel log = shown.Panel("Log");
+                DockPanel tasks = shown.Panel("Tasks");
+                shown.Manager.SetDock(output, DockPosition.Bottom);
+                shown.Manager.SetDock(log, output, DockPosition.Fill);
+                shown.Manager.SetDock(tasks, DockPosition.Bottom);
+                shown.Pump();
+                shown.Manager.Hide(log);
+                shown.Manager.Hide(tasks, true);
+                shown.Pump();
+                shown.Manager.Hide(output, true);
+                shown.Pump();
+                AutoHideTabStrip strip = Strip(shown.Manager, DockStyle.Bottom);
+                Assert.Equal(2, strip.Items.Count);
+
+                output.DockState = DockState.Docked;
+                shown.Pump();
+                Assert.True(((Control)output.DefaultPresenter).Visible);
+                Assert.Equal(new[] { "Tasks" }, new[] { strip.Items[0].Text });
+            }
+        }
+    }
+}
