@@ -25,27 +25,45 @@ namespace Telerik.WinControls.Docking
         }
 
         /// <summary>
-        /// Moves a window to a new float form at these screen bounds; an empty size takes the window's preferred float size.
+        /// Moves a window, or all the windows of a dragged LayoutList, to a new float form at these screen bounds;
+        /// an empty size takes the window's preferred float size.
         /// </summary>
         public void Float(IDockable dockable, Rectangle screenBounds)
         {
             DockingManager dockManager = this.manager as DockingManager;
-            if (dockable == null || dockManager == null || !this.RaiseStateChanging(dockable, DockState.Floating))
+            if (dockable == null || dockManager == null)
             {
                 return;
             }
 
-            DockState oldState = dockable.DockState;
-            this.RememberPlace(dockable);
+            List<IDockable> windows = new List<IDockable>();
+            foreach (IDockable window in dockable as IEnumerable<IDockable> ?? new IDockable[] { dockable })
+            {
+                if (this.RaiseStateChanging(window, DockState.Floating))
+                {
+                    windows.Add(window);
+                }
+            }
+
+            if (windows.Count == 0)
+            {
+                return;
+            }
 
             DockSite site = (DockSite)dockManager.CreateFloatingSite(dockable, screenBounds.Location, screenBounds.Size);
             site.SuspendLayout();
-            site.DetachDockable(dockable);
-            site.AttachDockable(dockable, DockState.Floating, DockPosition.Default);
-            site.AddToList(site.GetFillNode().Value, dockable);
+            foreach (IDockable window in windows)
+            {
+                DockState oldState = window.DockState;
+                this.RememberPlace(window);
+                site.DetachDockable(window);
+                site.AttachDockable(window, DockState.Floating, DockPosition.Default);
+                site.AddToList(site.GetFillNode().Value, window);
+                this.RaiseStateChanged(window, DockState.Floating, oldState);
+            }
+
             site.ResumeLayout(false);
             site.UpdateLayout();
-            this.RaiseStateChanged(dockable, DockState.Floating, oldState);
         }
 
         /// <summary>

@@ -112,6 +112,75 @@ namespace Telerik.WinControls.Docking
             return primary.RectangleToScreen(primary.ClientRectangle).Contains(Control.MousePosition);
         }
 
+        /// <summary>
+        /// Moves the ghost and shows the docking guides for the place under the mouse.
+        /// </summary>
+        public override void Drag(Point mousePosition)
+        {
+            base.Drag(mousePosition);
+            if (!this.isRealDrag)
+            {
+                return;
+            }
+
+            IDockTarget target = this.DockTargetUnderCursor;
+            Control targetControl = target as Control;
+            this.previousDockTarget = this.defaultDockTarget;
+            this.defaultDockTarget = new DockTarget(target, targetControl != null ? targetControl.RectangleToScreen(targetControl.ClientRectangle) : Rectangle.Empty);
+            IDockable dockable = this.draggedInstance as IDockable;
+            this.guidesManager.ProcessDockingGuides(dockable != null ? dockable.DockState : DockState.Default);
+        }
+
+        /// <summary>
+        /// Docks the dragged window at the guide under the mouse, or floats it where the ghost is.
+        /// </summary>
+        public override void EndDrag(Point mousePosition)
+        {
+            if (!this.IsRealDrag(mousePosition))
+            {
+                this.ResetDragging();
+                return;
+            }
+
+            IDockable dockable = this.draggedInstance as IDockable;
+            DockingGuidesInfo info = this.guidesManager.DockingGuidesInfo;
+            Rectangle floatBounds = this.currentDragRectangle;
+            this.ResetDragging();
+
+            if (dockable == null)
+            {
+                return;
+            }
+
+            if (info == null)
+            {
+                this.dockingManager.Float(dockable, floatBounds);
+            }
+            else if (info.DockTarget == null)
+            {
+                this.dockingManager.SetDock(dockable, info.DockPosition);
+            }
+            else
+            {
+                LayoutList host = ((ILayoutPresenter)info.DockTarget).LayoutList;
+                if (host != dockable && !(host.Count == 1 && host.Contains(dockable)))
+                {
+                    this.dockingManager.SetDock(dockable, info.DockTarget.DockingSite, host, info.DockTarget.GetSuggestedDockPosition(info.DockPosition));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Ends the drag and hides the docking guides.
+        /// </summary>
+        protected override void ResetDragging()
+        {
+            base.ResetDragging();
+            this.guidesManager.HideDockingGuides(DockingGuidesType.HostAndTargetGuides);
+            this.defaultDockTarget = null;
+            this.previousDockTarget = null;
+        }
+
         public override void Dispose()
         {
             if (this.guidesManager != null)

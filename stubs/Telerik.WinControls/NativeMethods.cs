@@ -80,6 +80,13 @@ namespace Telerik.WinControls
             {
                 form.Show();
             }
+
+            if (topmost)
+            {
+                form.BringToFront();
+            }
+
+            form.Refresh();
         }
     }
 

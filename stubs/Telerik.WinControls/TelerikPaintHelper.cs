@@ -16,14 +16,26 @@ namespace Telerik.WinControls
         }
 
         /// <summary>
-        /// A picture of the control, the size of the rectangle.
+        /// A picture of the rectangle (client coordinates) of the control: copied from the screen while the
+        /// control is shown (as the window's DC would give it, children included), else DrawToBitmap.
         /// </summary>
         public static Bitmap GetControlBmp(Control control, Rectangle rectangle)
         {
             Bitmap bitmap = new Bitmap(Math.Max(1, rectangle.Width), Math.Max(1, rectangle.Height));
             try
             {
-                control.DrawToBitmap(bitmap, new Rectangle(Point.Empty, bitmap.Size));
+                if (control.IsHandleCreated && control.Visible)
+                {
+                    UpdateAll(control);
+                    using (Graphics graphics = Graphics.FromImage(bitmap))
+                    {
+                        graphics.CopyFromScreen(control.PointToScreen(rectangle.Location), Point.Empty, bitmap.Size);
+                    }
+                }
+                else
+                {
+                    control.DrawToBitmap(bitmap, new Rectangle(Point.Empty, bitmap.Size));
+                }
             }
             catch (Exception)
             {
@@ -34,6 +46,15 @@ namespace Telerik.WinControls
             }
 
             return bitmap;
+        }
+
+        private static void UpdateAll(Control control)
+        {
+            control.Update();
+            foreach (Control child in control.Controls)
+            {
+                UpdateAll(child);
+            }
         }
 
         /// <summary>
