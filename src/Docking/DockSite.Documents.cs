@@ -112,6 +112,11 @@ namespace Telerik.WinControls.Docking
                 return;
             }
 
+            if (oldState == DockState.Docked)
+            {
+                this.RememberPlace(dockable);
+            }
+
             this.SuspendLayout();
             this.DetachDockable(dockable);
             this.AttachDockable(dockable, DockState.TabbedDocument, DockPosition.Default);

@@ -67,7 +67,7 @@ namespace Telerik.WinControls.Docking
         }
 
         /// <summary>
-        /// Remembers the place of a window of this (main) site about to float: its presenter when others stay there,
+        /// Remembers the place of a window of this (main) site about to float or become a document: its presenter when others stay there,
         /// else the sibling its node leaves and the side of it.
         /// </summary>
         private void RememberPlace(IDockable dockable)
@@ -102,7 +102,7 @@ namespace Telerik.WinControls.Docking
         }
 
         /// <summary>
-        /// Docks a window from elsewhere back at the place it floated from, when asked for its own position.
+        /// Docks a window from elsewhere or from the documents back at the place it left, when asked for its own position.
         /// </summary>
         private bool DockBack(IDockable dockable, DockPosition dockPosition)
         {
@@ -114,7 +114,7 @@ namespace Telerik.WinControls.Docking
 
             this.places.Remove(dockable);
             BinaryNode<LayoutList> node = place.Key;
-            if (dockable.DockingSite == this || dockPosition != dockable.DockPosition || !this.IsInTree(node))
+            if ((dockable.DockingSite == this && dockable.DockState != DockState.TabbedDocument) || dockPosition != dockable.DockPosition || !this.IsInTree(node))
             {
                 return false;
             }

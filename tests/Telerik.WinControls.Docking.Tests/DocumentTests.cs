@@ -245,7 +245,9 @@ namespace Telerik.WinControls.Docking.Tests
             {
                 DocumentPane document = Document(shown, "One");
                 DockPanel panel = shown.Panel("Panel");
+                DockPanel tools = shown.Panel("Tools");
                 shown.Manager.SetDock(panel, DockPosition.Left);
+                shown.Manager.SetDock(tools, panel, DockPosition.Fill);
                 shown.Pump();
 
                 panel.DockContextMenu.Show(new Point(100, 100));
@@ -258,6 +260,7 @@ namespace Telerik.WinControls.Docking.Tests
                 Assert.True(Pick(panel.DockContextMenu, "Dockable"));
                 shown.Pump();
                 Assert.Equal(DockState.Docked, panel.DockState);
+                Assert.Same(tools.DefaultPresenter, panel.DefaultPresenter);
                 Assert.Equal(0, ((Control)panel.DefaultPresenter).Left);
                 Assert.True(((Control)panel.DefaultPresenter).Right <= Presenter(document).Left);
             }
