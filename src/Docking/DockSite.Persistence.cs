@@ -80,14 +80,14 @@ namespace Telerik.WinControls.Docking
         }
 
         /// <summary>
-        /// A floating site disposed while its manager lives (its form closed by a layout load) hands its windows to
-        /// the primary site, hidden: the layout being loaded finds them there.
+        /// A floating site disposed while its manager loads a layout hands its windows to the primary site, hidden:
+        /// the layout being loaded finds them there.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             DockingManager dockManager = this.manager as DockingManager;
             Control primary = dockManager != null ? dockManager.PrimarySite as Control : null;
-            if (disposing && primary != null && primary != this && !primary.IsDisposed)
+            if (disposing && primary != null && primary != this && dockManager.LoadingLayout)
             {
                 Control[] controls = new Control[this.Controls.Count];
                 this.Controls.CopyTo(controls, 0);

@@ -313,9 +313,13 @@ namespace Telerik.WinControls.Docking
         
         #region Serialization actions
 
+        // true while a layout is loaded: the floating sites it disposes hand their windows to the primary site
+        internal bool LoadingLayout;
+
         private void LoadFromXmlCore(XmlDockingManager xmlManager)
         {
             this.SuspendLayout();
+            this.LoadingLayout = true;
             FloatContainer container = null;
 
             // Dispose FloatContainers
@@ -420,6 +424,7 @@ namespace Telerik.WinControls.Docking
                 startpoint += 20;
             }
             
+            this.LoadingLayout = false;
             this.ResumeLayout();
         }
 
