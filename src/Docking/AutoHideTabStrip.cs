@@ -31,7 +31,6 @@ namespace Telerik.WinControls.Docking
                 this.Height = StripThickness;
             }
 
-            this.EnsureTabStripElement();
             switch (dock)
             {
                 case DockStyle.Left:
@@ -57,7 +56,6 @@ namespace Telerik.WinControls.Docking
         {
             get
             {
-                this.EnsureTabStripElement();
                 return this.tabStripElement;
             }
         }
@@ -112,20 +110,12 @@ namespace Telerik.WinControls.Docking
 
         protected override void CreateChildItems(RadElement parent)
         {
-            this.EnsureTabStripElement();
+            this.tabStripElement = new DockTabStripElement();
+            this.tabStripElement.AutoSizeMode = RadAutoSizeMode.FitToAvailableSize;
+            this.tabStripElement.TabContent.Visibility = ElementVisibility.Collapsed;
+            this.tabStripElement.ShowOverFlowButton = false;
+            parent.Children.Add(this.tabStripElement);
             base.CreateChildItems(parent);
-        }
-
-        private void EnsureTabStripElement()
-        {
-            if (this.tabStripElement == null && this.RootElement != null)
-            {
-                this.tabStripElement = new DockTabStripElement();
-                this.tabStripElement.AutoSizeMode = RadAutoSizeMode.FitToAvailableSize;
-                this.tabStripElement.TabContent.Visibility = ElementVisibility.Collapsed;
-                this.tabStripElement.ShowOverFlowButton = false;
-                this.RootElement.Children.Add(this.tabStripElement);
-            }
         }
     }
 }

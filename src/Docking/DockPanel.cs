@@ -12,10 +12,6 @@ namespace Telerik.WinControls.Docking
     {
         private const int WM_PARENTNOTIFY = 0x0210;
 
-        public DockPanel()
-        {
-        }
-
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);

@@ -217,17 +217,7 @@ namespace Telerik.WinControls.Docking
         private IDockable GetActiveDockable()
         {
             LayoutList list = this.owner != null ? this.owner.LayoutList : null;
-            if (list == null)
-            {
-                return null;
-            }
-
-            if (list.ActiveElement != null)
-            {
-                return list.ActiveElement;
-            }
-
-            return list.Count > 0 ? list[0] : null;
+            return list != null ? list.GetActiveOrFirst() : null;
         }
 
         #endregion

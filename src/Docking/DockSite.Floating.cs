@@ -120,7 +120,7 @@ namespace Telerik.WinControls.Docking
             }
 
             DockState oldState = dockable.DockState;
-            DockState newState = place.Value == DockPosition.Fill ? this.GetStateIn(dockable, node) : this.DockedState;
+            DockState newState = place.Value == DockPosition.Fill ? this.GetStateIn(node) : this.DockedState;
             if (!this.RaiseStateChanging(dockable, newState))
             {
                 return true;

@@ -27,10 +27,6 @@ namespace Telerik.WinControls.Docking
         private IDockingSite dockingSite;
         private Guid id = Guid.NewGuid();
 
-        public LayoutList()
-        {
-        }
-
         /// <summary>
         /// Occurs when the active element changes; the element is in Context[0].
         /// </summary>
@@ -316,7 +312,7 @@ namespace Telerik.WinControls.Docking
             }
         }
 
-        private IDockable GetActiveOrFirst()
+        internal IDockable GetActiveOrFirst()
         {
             if (this.activeElement != null)
             {

@@ -10,9 +10,6 @@ namespace Telerik.WinControls.Docking
     /// </summary>
     public class QuickAccessManager : IMessageFilter, IDisposable
     {
-        private const int WM_KEYDOWN = 0x0100;
-        private const int WM_KEYUP = 0x0101;
-
         private DockingManager manager;
         private DefaultDockableSelector selector;
 
@@ -30,7 +27,7 @@ namespace Telerik.WinControls.Docking
             }
 
             Keys key = (Keys)(m.WParam.ToInt64() & 0xFFFF);
-            if (m.Msg == WM_KEYDOWN && key == Keys.Tab && (Control.ModifierKeys & Keys.Control) == Keys.Control)
+            if (m.Msg == WindowMessages.WM_KEYDOWN && key == Keys.Tab && (Control.ModifierKeys & Keys.Control) == Keys.Control)
             {
                 Form form = this.manager.FindForm();
                 Control target = Control.FromChildHandle(m.HWnd);
@@ -60,7 +57,7 @@ namespace Telerik.WinControls.Docking
                 return true;
             }
 
-            if (m.Msg == WM_KEYUP && key == Keys.ControlKey && this.selector != null && this.selector.IsVisible)
+            if (m.Msg == WindowMessages.WM_KEYUP && key == Keys.ControlKey && this.selector != null && this.selector.IsVisible)
             {
                 this.selector.HideSelector(true);
                 return true;

@@ -15,7 +15,6 @@ namespace Telerik.WinControls.Docking.Assistance
         private RadItem topGuide;
         private RadItem bottomGuide;
         private RadItem centerGuide;
-        private DockPosition activeGuide = DockPosition.Default;
 
         /// <summary>
         /// Occurs when the theme of the guides changes, so that the guide forms reload their images.
@@ -83,20 +82,10 @@ namespace Telerik.WinControls.Docking.Assistance
         }
 
         /// <summary>
-        /// Sets which guide this element stands for.
+        /// Sets which guide this element stands for: the guide images are the same for all, so nothing changes.
         /// </summary>
         public void SetActiveGuide(DockPosition position)
         {
-            this.activeGuide = position;
-        }
-
-        protected virtual void OnThemeChanged(EventArgs e)
-        {
-            EventHandler handler = this.ThemeChanged;
-            if (handler != null)
-            {
-                handler(this, e);
-            }
         }
     }
 

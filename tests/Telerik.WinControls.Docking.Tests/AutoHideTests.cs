@@ -1,7 +1,5 @@
-using System;
 using System.Diagnostics;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -39,12 +37,6 @@ namespace Telerik.WinControls.Docking.Tests
         {
             Cursor.Position = control.PointToScreen(point);
             Wait(600);
-        }
-
-        private static void Mouse(Control control, string method, Point point)
-        {
-            MethodInfo handler = typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { typeof(MouseEventArgs) }, null);
-            handler.Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0) });
         }
 
         [Fact]
@@ -107,10 +99,10 @@ namespace Telerik.WinControls.Docking.Tests
 
                 Point grip = new Point(width - 2, 100);
                 Cursor.Position = panel.PointToScreen(grip);
-                Mouse(panel, "OnMouseDown", grip);
+                ShownForm.Mouse(panel, "OnMouseDown", grip, MouseButtons.Left);
                 Cursor.Position = panel.PointToScreen(new Point(width + 98, 100));
-                Mouse(panel, "OnMouseMove", new Point(width + 98, 100));
-                Mouse(panel, "OnMouseUp", new Point(width + 98, 100));
+                ShownForm.Mouse(panel, "OnMouseMove", new Point(width + 98, 100), MouseButtons.Left);
+                ShownForm.Mouse(panel, "OnMouseUp", new Point(width + 98, 100), MouseButtons.Left);
 
                 Assert.Equal(width + 100, panel.Width);
                 Assert.Equal(panel.Size, explorer.AutoHideSize);

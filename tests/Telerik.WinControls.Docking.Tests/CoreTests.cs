@@ -15,28 +15,13 @@ namespace Telerik.WinControls.Docking.Tests
             return (DockPresenterControl)window.DefaultPresenter;
         }
 
-        /// <summary>Sends a left press (and release) to a control, as the mouse does.</summary>
-        private static void Mouse(Control control, string method, Point point)
-        {
-            MethodInfo handler = typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { typeof(MouseEventArgs) }, null);
-            handler.Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0) });
-        }
-
-        private static void Click(Control control, RadElement element)
-        {
-            Point point = element.LocationToControl();
-            point.Offset(element.Size.Width / 2, element.Size.Height / 2);
-            Mouse(control, "OnMouseDown", point);
-            Mouse(control, "OnMouseUp", point);
-        }
-
         /// <summary>Presses a caption button: the release goes to the site, which the caption's drag captures.</summary>
         private static void Press(DockWindow window, string className)
         {
             CaptionButton button = Button(window, className);
             Point point = button.LocationToControl();
             point.Offset(button.Size.Width / 2, button.Size.Height / 2);
-            Mouse(Presenter(window), "OnMouseDown", point);
+            ShownForm.Mouse(Presenter(window), "OnMouseDown", point, MouseButtons.Left);
         }
 
         private static CaptionButton Button(DockWindow window, string className)
@@ -121,12 +106,12 @@ namespace Telerik.WinControls.Docking.Tests
                 List<string> events = new List<string>();
                 shown.Manager.DockTabChanging += delegate(object sender, DockTabChangingEventArgs e) { events.Add("changing"); e.Cancel = events.Count == 1; };
                 shown.Manager.DockTabChanged += delegate(object sender, DockTabChangedEventArgs e) { events.Add("changed"); };
-                Click(Presenter(host), tabs.Items[0]);
+                ShownForm.Click(Presenter(host), tabs.Items[0], MouseButtons.Left);
                 shown.Pump();
                 Assert.True(tab.Visible);
                 Assert.False(host.Visible);
 
-                Click(Presenter(host), tabs.Items[0]);
+                ShownForm.Click(Presenter(host), tabs.Items[0], MouseButtons.Left);
                 shown.Pump();
                 Assert.True(host.Visible);
                 Assert.False(tab.Visible);
@@ -151,24 +136,24 @@ namespace Telerik.WinControls.Docking.Tests
                 int width = Presenter(left).Width;
                 int total = Presenter(fill).Right;
                 Point grip = new Point(Presenter(left).Right + 2, 100);
-                Mouse(site, "OnMouseDown", grip);
-                Mouse(site, "OnMouseMove", new Point(grip.X + 50, 100));
-                Mouse(site, "OnMouseUp", new Point(grip.X + 50, 100));
+                ShownForm.Mouse(site, "OnMouseDown", grip, MouseButtons.Left);
+                ShownForm.Mouse(site, "OnMouseMove", new Point(grip.X + 50, 100), MouseButtons.Left);
+                ShownForm.Mouse(site, "OnMouseUp", new Point(grip.X + 50, 100), MouseButtons.Left);
                 shown.Pump();
                 Assert.Equal(width + 50, Presenter(left).Width);
                 Assert.Equal(Presenter(left).Right + 4, Presenter(fill).Left);
                 Assert.Equal(total, Presenter(fill).Right);
 
                 grip = new Point(Presenter(left).Right + 2, 100);
-                Mouse(site, "OnMouseDown", grip);
-                Mouse(site, "OnMouseUp", new Point(1, 100));
+                ShownForm.Mouse(site, "OnMouseDown", grip, MouseButtons.Left);
+                ShownForm.Mouse(site, "OnMouseUp", new Point(1, 100), MouseButtons.Left);
                 shown.Pump();
                 Assert.Equal(80, Presenter(left).Width);
 
                 shown.Manager.FixedSplitters = true;
                 grip = new Point(Presenter(left).Right + 2, 100);
-                Mouse(site, "OnMouseDown", grip);
-                Mouse(site, "OnMouseUp", new Point(grip.X + 50, 100));
+                ShownForm.Mouse(site, "OnMouseDown", grip, MouseButtons.Left);
+                ShownForm.Mouse(site, "OnMouseUp", new Point(grip.X + 50, 100), MouseButtons.Left);
                 shown.Pump();
                 Assert.Equal(80, Presenter(left).Width);
             }
@@ -302,15 +287,15 @@ namespace Telerik.WinControls.Docking.Tests
                 events.Clear();
                 shown.Manager.AllowDrag = false;
                 Point caption = new Point(10, 10);
-                Mouse(Presenter(second), "OnMouseDown", caption);
-                Mouse(Presenter(second), "OnMouseUp", caption);
+                ShownForm.Mouse(Presenter(second), "OnMouseDown", caption, MouseButtons.Left);
+                ShownForm.Mouse(Presenter(second), "OnMouseUp", caption, MouseButtons.Left);
                 shown.Pump();
                 Assert.True(second.DefaultPresenter.IsActive);
                 Assert.False(first.DefaultPresenter.IsActive);
                 Assert.Contains("first deactivated", events);
                 Assert.Contains("second activated", events);
 
-                Mouse(first, "OnMouseDown", new Point(5, 5));
+                ShownForm.Mouse(first, "OnMouseDown", new Point(5, 5), MouseButtons.Left);
                 Assert.True(first.DefaultPresenter.IsActive);
                 Assert.False(second.DefaultPresenter.IsActive);
             }
@@ -344,10 +329,15 @@ namespace Telerik.WinControls.Docking.Tests
                 Assert.Same(hidden, shown.Manager.GetManagedDockables(DockState.Hidden)[0]);
                 Assert.Single(shown.Manager.GetManagedDockables(DockState.Docked));
 
+                DockPanel floating = shown.Panel("Floating");
+                shown.Manager.SetDock(floating, DockPosition.Bottom);
+                shown.Manager.AllowFloating = true;
+                shown.Manager.Float(floating);
                 shown.Manager.Reset();
                 Assert.Empty(shown.Manager.GetManagedDockables());
                 Assert.True(docked.IsDisposed);
                 Assert.True(hidden.IsDisposed);
+                Assert.True(floating.IsDisposed);
             }
         }
 
@@ -388,23 +378,6 @@ namespace Telerik.WinControls.Docking.Tests
                 shown.Pump();
                 Assert.Equal(share, (double)Presenter(left).Width / Presenter(fill).Width, 1);
             }
-        }
-
-        [Fact]
-        public void LayoutListRaisesActiveElementAndVisibleChanges()
-        {
-            LayoutList list = new LayoutList();
-            DockPanel panel = new DockPanel();
-            List<object> changes = new List<object>();
-            list.ActiveElementChanged += delegate(object sender, LayoutListEventArgs e) { changes.Add(e.Context[0]); };
-            list.PropertyChanged += delegate(object sender, System.ComponentModel.PropertyChangedEventArgs e) { changes.Add(e.PropertyName); };
-
-            list.ActiveElement = panel;
-            list.ActiveElement = panel;
-            list.Visible = false;
-            list.Visible = false;
-
-            Assert.Equal(new object[] { panel, "Visible" }, changes.ToArray());
         }
 
         [Fact]

@@ -30,18 +30,6 @@ namespace Telerik.WinControls.Docking.Tests
             return Presenter(window).DocumentPresenterElement.TabStripElement;
         }
 
-        /// <summary>Presses and releases a mouse button on an element, as the mouse does.</summary>
-        private static void Click(Control control, RadElement element, MouseButtons button)
-        {
-            Point point = element.LocationToControl();
-            point.Offset(element.Size.Width / 2, element.Size.Height / 2);
-            foreach (string method in new string[] { "OnMouseDown", "OnMouseUp" })
-            {
-                MethodInfo handler = typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { typeof(MouseEventArgs) }, null);
-                handler.Invoke(control, new object[] { new MouseEventArgs(button, 1, point.X, point.Y, 0) });
-            }
-        }
-
         private static RadElement Find(RadElement element, string className)
         {
             if (element.Class == className)
@@ -110,7 +98,7 @@ namespace Telerik.WinControls.Docking.Tests
                 Assert.Equal(new IDockable[] { first, second, panel }, shown.Manager.Documents.Cast<IDockable>());
                 Assert.Same(panel, shown.Manager.ActiveDocument);
 
-                Click(Presenter(first), Tabs(first).Items[0], MouseButtons.Left);
+                ShownForm.Click(Presenter(first), Tabs(first).Items[0], MouseButtons.Left);
                 shown.Pump();
                 Assert.Same(first, shown.Manager.ActiveDocument);
                 Assert.True(first.Visible && !panel.Visible);
@@ -137,27 +125,27 @@ namespace Telerik.WinControls.Docking.Tests
 
                 DocumentPresenterControl presenter = Presenter(first);
                 RadElement close = Find(presenter.RootElement, "DockPresenterCaptionButtonClose");
-                Click(presenter, close, MouseButtons.Left);
+                ShownForm.Click(presenter, close, MouseButtons.Left);
                 Assert.Equal(3, shown.Manager.Documents.Count);
                 cancel = false;
-                Click(presenter, close, MouseButtons.Left);
+                ShownForm.Click(presenter, close, MouseButtons.Left);
                 shown.Pump();
                 Assert.Equal(new IDockable[] { first, second }, shown.Manager.Documents.Cast<IDockable>());
                 Assert.Equal(1, closed);
 
                 RadDropDownButtonElement list = presenter.DocumentPresenterElement.ActiveItemsDropDownButton;
-                Click(presenter, list, MouseButtons.Left);
+                ShownForm.Click(presenter, list, MouseButtons.Left);
                 Assert.True(Pick(list, "One"));
                 shown.Pump();
                 Assert.Same(first, shown.Manager.ActiveDocument);
 
-                Click(presenter, Tabs(first).Items[0], MouseButtons.Right);
+                ShownForm.Click(presenter, Tabs(first).Items[0], MouseButtons.Right);
                 Assert.Equal(TdiContextMenuMode.TabContext, first.DockContextMenu.TdiContextMenuMode);
                 Assert.True(Pick(first.DockContextMenu, "Close All But This"));
                 Assert.Equal(new IDockable[] { first }, shown.Manager.Documents.Cast<IDockable>());
 
                 shown.Manager.TdiContextMenuVisible = false;
-                Click(presenter, Tabs(first).Items[0], MouseButtons.Right);
+                ShownForm.Click(presenter, Tabs(first).Items[0], MouseButtons.Right);
                 Assert.False(Pick(first.DockContextMenu, "Close"));
 
                 shown.Manager.TdiCloseButtonVisible = false;
@@ -166,7 +154,7 @@ namespace Telerik.WinControls.Docking.Tests
                 Assert.Equal(ElementVisibility.Collapsed, close.Visibility);
                 Assert.Equal(ElementVisibility.Collapsed, list.Visibility);
 
-                Click(presenter, Tabs(first).Items[0], MouseButtons.Middle);
+                ShownForm.Click(presenter, Tabs(first).Items[0], MouseButtons.Middle);
                 shown.Pump();
                 Assert.Equal(DockState.Hidden, first.DockState);
                 Assert.Empty(shown.Manager.Documents);
@@ -219,8 +207,8 @@ namespace Telerik.WinControls.Docking.Tests
                 Assert.False(shown.Manager.NewHorizontalTabGroup(second));
                 Assert.True(Presenter(second).Left > Presenter(first).Right);
 
-                Click(Presenter(third), Tabs(third).Items[1], MouseButtons.Left);
-                Click(Presenter(third), Tabs(third).Items[1], MouseButtons.Right);
+                ShownForm.Click(Presenter(third), Tabs(third).Items[1], MouseButtons.Left);
+                ShownForm.Click(Presenter(third), Tabs(third).Items[1], MouseButtons.Right);
                 Assert.True(Pick(third.DockContextMenu, "New Horizontal Tab Group"));
                 shown.Pump();
                 Assert.True(Presenter(third).Top > Presenter(first).Bottom);
@@ -231,7 +219,7 @@ namespace Telerik.WinControls.Docking.Tests
                 Assert.Same(Presenter(second), Presenter(third));
                 Assert.Equal(2, ShownDocumentPresenters(shown));
 
-                Click(Presenter(third), Tabs(third).Items[1], MouseButtons.Right);
+                ShownForm.Click(Presenter(third), Tabs(third).Items[1], MouseButtons.Right);
                 Assert.True(Pick(third.DockContextMenu, "Move to Previous Tab Group"));
                 shown.Pump();
                 Assert.Same(Presenter(first), Presenter(third));
@@ -256,7 +244,7 @@ namespace Telerik.WinControls.Docking.Tests
                 Assert.Equal(new IDockable[] { document, panel }, shown.Manager.Documents.Cast<IDockable>());
                 Assert.Same(Presenter(document), panel.DefaultPresenter);
 
-                Click(Presenter(panel), Tabs(panel).Items[1], MouseButtons.Right);
+                ShownForm.Click(Presenter(panel), Tabs(panel).Items[1], MouseButtons.Right);
                 Assert.True(Pick(panel.DockContextMenu, "Dockable"));
                 shown.Pump();
                 Assert.Equal(DockState.Docked, panel.DockState);

@@ -259,15 +259,14 @@ namespace Telerik.WinControls.Docking.Tests
                 DockPanel output = shown.Panel("Output");
                 shown.Manager.SetDock(output, DockPosition.Bottom);
                 shown.Pump();
-                MethodInfo mouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
-                MouseEventArgs press = new MouseEventArgs(MouseButtons.Left, 1, 30, 5, 0);
+                Point press = new Point(30, 5);
 
                 shown.Manager.AllowDrag = false;
-                mouseDown.Invoke(Presenter(output), new object[] { press });
+                ShownForm.Mouse(Presenter(output), "OnMouseDown", press, MouseButtons.Left);
                 Assert.False(Dragger(shown).Dragging);
 
                 shown.Manager.AllowDrag = true;
-                mouseDown.Invoke(Presenter(output), new object[] { press });
+                ShownForm.Mouse(Presenter(output), "OnMouseDown", press, MouseButtons.Left);
                 Assert.True(Dragger(shown).Dragging);
                 Dragger(shown).CancelDrag();
             }

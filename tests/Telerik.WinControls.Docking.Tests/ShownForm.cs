@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using Telerik.WinControls.Docking;
 
@@ -26,6 +27,22 @@ namespace Telerik.WinControls.Docking.Tests
             DockPanel panel = new DockPanel();
             panel.Text = text;
             return panel;
+        }
+
+        /// <summary>Sends a mouse event (the name of its handler: OnMouseDown, OnMouseMove, OnMouseUp) to a control, as the mouse does.</summary>
+        public static void Mouse(Control control, string method, Point point, MouseButtons button)
+        {
+            MethodInfo handler = typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { typeof(MouseEventArgs) }, null);
+            handler.Invoke(control, new object[] { new MouseEventArgs(button, 1, point.X, point.Y, 0) });
+        }
+
+        /// <summary>Presses and releases a mouse button on the middle of an element, as the mouse does.</summary>
+        public static void Click(Control control, RadElement element, MouseButtons button)
+        {
+            Point point = element.LocationToControl();
+            point.Offset(element.Size.Width / 2, element.Size.Height / 2);
+            Mouse(control, "OnMouseDown", point, button);
+            Mouse(control, "OnMouseUp", point, button);
         }
 
         public void Pump()

@@ -8,24 +8,13 @@ using System.Windows.Forms;
 namespace Telerik.WinControls.Design
 {
     /// <summary>
-    /// Whether a type shows in the toolbox; recorded only.
+    /// Whether a type shows in the toolbox; nothing reads it here.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]
     public class RadToolboxItemAttribute : Attribute
     {
-        private bool toolboxItem;
-
         public RadToolboxItemAttribute(bool toolboxItem)
         {
-            this.toolboxItem = toolboxItem;
-        }
-
-        public bool ToolboxItem
-        {
-            get
-            {
-                return this.toolboxItem;
-            }
         }
     }
 }
@@ -38,34 +27,21 @@ namespace Telerik.WinControls.Themes.Design
     [AttributeUsage(AttributeTargets.Class)]
     public class RadThemeDesignerDataAttribute : Attribute
     {
-        private Type designTimeDataType;
-
         public RadThemeDesignerDataAttribute(Type designTimeDataType)
         {
-            this.designTimeDataType = designTimeDataType;
-        }
-
-        public Type DesignTimeDataType
-        {
-            get
-            {
-                return this.designTimeDataType;
-            }
         }
     }
 
     /// <summary>
-    /// A control to style and the element of its preview.
+    /// A control to style (the element of its preview is not kept: nothing reads it).
     /// </summary>
     public class ControlStyleBuilderInfo
     {
         private Control control;
-        private RadElement element;
 
         public ControlStyleBuilderInfo(Control control, RadElement element)
         {
             this.control = control;
-            this.element = element;
         }
 
         public Control Control
@@ -73,14 +49,6 @@ namespace Telerik.WinControls.Themes.Design
             get
             {
                 return this.control;
-            }
-        }
-
-        public RadElement Element
-        {
-            get
-            {
-                return this.element;
             }
         }
     }
@@ -94,23 +62,12 @@ namespace Telerik.WinControls.Themes.Design
     /// </summary>
     public class RadControlDesignTimeData
     {
-        private string name;
-
         public RadControlDesignTimeData()
         {
         }
 
         public RadControlDesignTimeData(string name)
         {
-            this.name = name;
-        }
-
-        public string Name
-        {
-            get
-            {
-                return this.name;
-            }
         }
 
         public virtual ControlStyleBuilderInfoList GetThemeDesignedControls(Control previewSurface)
