@@ -39,7 +39,7 @@ namespace Telerik.WinControls.Docking
             this.fillNode = null;
             foreach (BinaryNode<LayoutList> leaf in this.GetLeaves())
             {
-                if (leaf.Value.Count == 0)
+                if (leaf.Value.Count == 0 || leaf.Value.DockState == DockState.TabbedDocument)
                 {
                     this.fillNode = leaf;
                     break;
@@ -70,10 +70,16 @@ namespace Telerik.WinControls.Docking
             DockingManager dockManager = this.manager as DockingManager;
             if (dockManager != null)
             {
+                this.SuspendLayout();
                 foreach (BinaryNode<LayoutList> leaf in this.GetLeaves())
                 {
                     dockManager.PerformLayoutList(leaf.Value);
                 }
+
+                // the strips just filled or emptied take their room first (the loading manager's layout is suspended):
+                // the site is laid out at its final size only, as a layout at another size rounds the saved sizes
+                dockManager.LayoutEngine.Layout(dockManager, new LayoutEventArgs(this, "Bounds"));
+                this.ResumeLayout(false);
             }
 
             this.UpdateLayout();

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -183,6 +184,10 @@ namespace Telerik.WinControls.Docking.Tests
                 Assert.Empty(shown.Manager.Documents);
 
                 shown.Manager.SetDocument(third);
+                string file = Path.GetTempFileName();
+                shown.Manager.SaveXML(file);
+                shown.Manager.LoadXML(file);
+                File.Delete(file);
                 shown.Manager.CloseAllDocuments();
                 shown.Pump();
                 Assert.Equal(1, ShownDocumentPresenters(shown));
@@ -287,6 +292,7 @@ namespace Telerik.WinControls.Docking.Tests
 
                 shown.Manager.AutoDetectMdiChildForms = false;
                 Assert.Empty(shown.Manager.Documents);
+                Assert.True(first.Controls[0] is TextBox);
             }
         }
 

@@ -190,7 +190,11 @@ namespace Telerik.WinControls.Docking
             {
                 if (manager.Documents[i] is DocumentPane && ((DocumentPane)manager.Documents[i]).MdiChildInternal != null)
                 {
-                    manager.RemoveDocument((DocumentPane)manager.Documents[i]);
+                    DocumentPane documentPane = (DocumentPane)manager.Documents[i];
+                    //The controls moved to the document go back to their form
+                    while (documentPane.Controls.Count > 0)
+                        documentPane.MdiChildInternal.Controls.Add(documentPane.Controls[0]);
+                    manager.RemoveDocument(documentPane);
                 }
             }
 
