@@ -75,9 +75,10 @@ namespace Telerik.WinControls.Docking
                 }
 
                 Point mouse = Control.MousePosition;
-                foreach (IDockingSite site in this.dockingManager.DockingSites)
+                // floating sites, added after the primary one, lie above it: look at them first
+                for (int i = this.dockingManager.DockingSites.Count - 1; i >= 0; i--)
                 {
-                    Control siteControl = site as Control;
+                    Control siteControl = this.dockingManager.DockingSites[i] as Control;
                     if (siteControl == null || !siteControl.Visible || !siteControl.IsHandleCreated)
                     {
                         continue;

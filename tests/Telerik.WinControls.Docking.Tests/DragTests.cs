@@ -120,6 +120,52 @@ namespace Telerik.WinControls.Docking.Tests
         }
 
         [Fact]
+        public void OverAFloatingFormAboveTheSiteTheCenterGuideShowsOverTheFloatingPresenter()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DockPanel output = shown.Panel("Output");
+                DockPanel tools = shown.Panel("Tools");
+                shown.Manager.SetDock(output, DockPosition.Bottom);
+                shown.Manager.SetDock(tools, DockPosition.Left);
+                shown.Manager.Float(tools, new Rectangle(300, 380, 300, 150));
+                shown.Pump();
+
+                BeginDrag(shown, output, true);
+                MoveTo(shown, Center(ScreenBounds(Presenter(tools))));
+
+                Assert.Equal(Center(ScreenBounds(Presenter(tools))), Center(CenterGuide().Bounds));
+                Dragger(shown).CancelDrag();
+            }
+        }
+
+        [Fact]
+        public void TheGuidesPaintTheirCornersOutsideTheImageWithTheirBackColor()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DockPanel output = shown.Panel("Output");
+                output.BackColor = Color.Red;
+                shown.Manager.SetDock(output, DockPosition.Bottom);
+                shown.Pump();
+
+                BeginDrag(shown, output, true);
+                MoveTo(shown, Center(ScreenBounds(Presenter(output))));
+                Form guide = CenterGuide();
+                using (Bitmap screen = new Bitmap(1, 1))
+                {
+                    using (Graphics graphics = Graphics.FromImage(screen))
+                    {
+                        graphics.CopyFromScreen(guide.Location + new Size(2, 2), Point.Empty, screen.Size);
+                    }
+
+                    Dragger(shown).CancelDrag();
+                    Assert.Equal(guide.BackColor.ToArgb(), screen.GetPixel(0, 0).ToArgb());
+                }
+            }
+        }
+
+        [Fact]
         public void DroppingACaptionOnAnEdgeGuideDocksTheWholePresenterAtThatEdge()
         {
             using (ShownForm shown = new ShownForm())

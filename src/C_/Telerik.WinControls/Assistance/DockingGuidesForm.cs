@@ -381,6 +381,11 @@ namespace Telerik.WinControls.Docking.Assistance
             }
             else
             {
+                // Mono only clips painting with Region, and the window keeps stale pixels outside it: paint them once.
+                Region clip = e.Graphics.Clip;
+                e.Graphics.ResetClip();
+                e.Graphics.Clear(this.BackColor);
+                e.Graphics.Clip = clip;
                 base.OnPaintBackground(e);
             }
 		}
