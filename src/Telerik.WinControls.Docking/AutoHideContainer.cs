@@ -596,7 +596,7 @@ namespace Telerik.WinControls.Docking {
 							
 							if(this.activeTab != null)
 							{
-								if(popup.Visible)
+								if(popup.Visible && this.PopupContent != content)
 									popup.Hide();
 								
 								this.hoverTimer.Tag = this.activeTab;

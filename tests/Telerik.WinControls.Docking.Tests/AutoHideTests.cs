@@ -49,6 +49,7 @@ namespace Telerik.WinControls.Docking.Tests
                 shown.Manager.SetDock(shown.Panel("Props"), output, DockPosition.Fill);
                 Control presenter = (Control)output.DefaultPresenter;
                 shown.Pump();
+                Assert.Equal(shown.Form.ClientSize, shown.Manager.Size);
 
                 shown.Manager.Hide(output, true);
                 shown.Pump();
@@ -80,6 +81,14 @@ namespace Telerik.WinControls.Docking.Tests
 
                 Hover(shown.Form, new Point(500, 200));
                 Assert.False(panel.Visible);
+
+                Hover(strip, new Point(10, 25));
+                bool flickered = false;
+                panel.VisibleChanged += delegate { flickered = true; };
+                ShownForm.Mouse(explorer, "OnMouseDown", new Point(10, 10), MouseButtons.Left);
+                Hover(shown.Form, new Point(500, 200));
+                Assert.False(flickered);
+                Assert.True(panel.Visible);
             }
         }
 

@@ -161,6 +161,14 @@ namespace Telerik.WinControls.Docking
             }
         }
 
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            // hidden until a tab shows it (else Mono docks it as a 1-pixel row); not hidden before its window exists,
+            // or Mono places the window's content wrongly at its first show
+            base.OnHandleCreated(e);
+            this.Visible = false;
+        }
+
         protected override void OnLayout(LayoutEventArgs levent)
         {
             if (tab != null)
