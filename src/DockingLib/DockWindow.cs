@@ -158,10 +158,12 @@ namespace Telerik.WinControls.Docking
                 }
                 else
                 {
-                    this.dockState = value;
                     if (this.manager == null)
+                    {
+                        this.dockState = value;
                         return;
-                    switch (dockState)
+                    }
+                    switch (value)
                     {
                         case DockState.Floating:
                             DockManager.Float(this);

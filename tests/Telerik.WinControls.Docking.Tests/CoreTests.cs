@@ -321,6 +321,7 @@ namespace Telerik.WinControls.Docking.Tests
                 Assert.Equal(DockState.Docked, hidden.DockState);
                 shown.Manager.AllowFloating = false;
                 shown.Manager.Float(hidden);
+                hidden.DockState = DockState.Floating;
                 Assert.Equal(DockState.Docked, hidden.DockState);
 
                 shown.Manager.AllowHiding = true;
