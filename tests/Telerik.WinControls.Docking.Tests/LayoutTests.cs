@@ -85,6 +85,8 @@ namespace Telerik.WinControls.Docking.Tests
                 shown.Manager.Show(panels[1]);
                 shown.Manager.SetDocument(panels[2]);
                 shown.Manager.SetDock(panels[4], DockPosition.Left);
+                // the right strip goes: the load brings it back, and the sizes exactly
+                shown.Manager.SetDock(panels[3], DockPosition.Bottom);
                 shown.Pump();
                 shown.Manager.LoadXML(file);
                 shown.Pump();
@@ -124,7 +126,7 @@ namespace Telerik.WinControls.Docking.Tests
         {
             using (ShownForm shown = new ShownForm())
             {
-                DockFive(shown);
+                DockPanel[] panels = DockFive(shown);
                 string before = Describe(shown.Manager);
                 string file = Path.GetTempFileName();
                 File.WriteAllText(file, "<Settings><Color>Red</Color></Settings>");
@@ -133,6 +135,9 @@ namespace Telerik.WinControls.Docking.Tests
                 shown.Pump();
 
                 Assert.Equal(before, Describe(shown.Manager));
+                // the windows still activate
+                panels[2].Activate();
+                Assert.Same(panels[2], shown.Manager.PrimarySite.Active);
                 File.Delete(file);
             }
         }

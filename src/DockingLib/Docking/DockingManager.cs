@@ -1271,13 +1271,13 @@ namespace Telerik.WinControls.Docking
         public void LoadXML(string fileName)
         {
             long time = DateTime.Now.Ticks;
-       	ProcessEvents = false;
             XmlTextReader reader = new XmlTextReader(fileName);
             reader.XmlResolver = null;
 		
 		XmlDockingManagerSerializer serializer = new XmlDockingManagerSerializer();
             XmlDockingManager xmlManager = serializer.Deserialize(reader) as XmlDockingManager;
             reader.Close();
+       	ProcessEvents = false;
 
             this.LoadFromXmlCore(xmlManager);
             this.OnLayoutLoaded();
