@@ -11,10 +11,6 @@ namespace Telerik.WinControls.Docking
         private BinaryNode<T> left;
         private BinaryNode<T> right;
 
-        public BinaryNode()
-        {
-        }
-
         public BinaryNode(T value)
         {
             this.value = value;

@@ -94,15 +94,6 @@ namespace Telerik.WinControls.Docking.Assistance
     /// </summary>
     public class RadDockingGuidesDesignTimeData : RadControlDesignTimeData
     {
-        public RadDockingGuidesDesignTimeData()
-        {
-        }
-
-        public RadDockingGuidesDesignTimeData(string name)
-            : base(name)
-        {
-        }
-
         public override ControlStyleBuilderInfoList GetThemeDesignedControls(Control previewSurface)
         {
             RadDockingGuides guides = new RadDockingGuides();

@@ -44,12 +44,10 @@ namespace Telerik.WinControls
             public IntPtr dwExtraInfo;
         }
 
-        private HookType hookType;
         private bool installed;
 
         public WindowsHook(HookType hookType)
         {
-            this.hookType = hookType;
         }
 
         public event HookEventHandler HookInvoked;
