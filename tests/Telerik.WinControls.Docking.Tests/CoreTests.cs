@@ -382,6 +382,23 @@ namespace Telerik.WinControls.Docking.Tests
         }
 
         [Fact]
+        public void LayoutListRaisesActiveElementAndVisibleChanges()
+        {
+            LayoutList list = new LayoutList();
+            DockPanel panel = new DockPanel();
+            List<object> changes = new List<object>();
+            list.ActiveElementChanged += delegate(object sender, LayoutListEventArgs e) { changes.Add(e.Context[0]); };
+            list.PropertyChanged += delegate(object sender, System.ComponentModel.PropertyChangedEventArgs e) { changes.Add(e.PropertyName); };
+
+            list.ActiveElement = panel;
+            list.ActiveElement = panel;
+            list.Visible = false;
+            list.Visible = false;
+
+            Assert.Equal(new object[] { panel, "Visible" }, changes.ToArray());
+        }
+
+        [Fact]
         public void DropDownMenuEnablesItemsAsTheManagerAllowsAndChangesTheState()
         {
             using (ShownForm shown = new ShownForm())
