@@ -283,7 +283,7 @@ namespace Telerik.WinControls.Docking
 				draggedInstance = null;
 				isRealDrag = false;
 				
-				if ( OutlineForm != null && OutlineForm.Visible )
+				if ( outlineForm != null )
 				{
 					OutlineForm.Dispose();
 					OutlineForm = null;

@@ -91,6 +91,31 @@ namespace Telerik.WinControls.Docking.Tests
         }
 
         [Fact]
+        public void AClickOnACaptionLeavesTheNextGhostNoFreedImage()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DockPanel output = shown.Panel("Output");
+                DocumentPane document = new DocumentPane();
+                shown.Manager.SetDock(output, DockPosition.Bottom);
+                shown.Manager.SetDocument(document);
+                shown.Pump();
+
+                BeginDrag(shown, output, true);
+                Dragger(shown).EndDrag(Cursor.Position);
+                Dragger(shown).BeginDrag(Cursor.Position, document, false);
+                MoveTo(shown, Cursor.Position + new Size(100, 100));
+
+                foreach (Form form in Application.OpenForms)
+                {
+                    Assert.True(form.BackgroundImage == null || form.BackgroundImage.Width > 0);
+                }
+
+                Dragger(shown).CancelDrag();
+            }
+        }
+
+        [Fact]
         public void OverAPresenterTheEdgeGuidesShowAtTheSiteAndTheCenterGuideOverThePresenter()
         {
             using (ShownForm shown = new ShownForm())
