@@ -69,6 +69,10 @@ namespace Telerik.WinControls.Docking.Tests
                 Assert.False(output.Visible);
                 Assert.True(tools.Visible);
                 Assert.True(tools.Right <= find.Left);
+
+                DockPanel errors = shown.Panel("Errors");
+                shown.Manager.SetDock(errors, tools, DockPosition.Fill);
+                Assert.Same(tools.DefaultPresenter, errors.DefaultPresenter);
             }
         }
 
