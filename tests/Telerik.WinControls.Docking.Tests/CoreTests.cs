@@ -229,6 +229,29 @@ namespace Telerik.WinControls.Docking.Tests
         }
 
         [Fact]
+        public void HideAndShowLeaveTheNeighboursTheirSizes()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DockPanel left = shown.Panel("Left");
+                DockPanel right = shown.Panel("Right");
+                shown.Manager.SetDock(left, DockPosition.Left);
+                shown.Manager.SetDock(right, DockPosition.Right);
+                shown.Manager.SetDocument(new DocumentPane());
+                shown.Pump();
+                Rectangle leftBounds = Presenter(left).Bounds;
+                Rectangle rightBounds = Presenter(right).Bounds;
+
+                right.Hide();
+                shown.Pump();
+                right.Show();
+                shown.Pump();
+                Assert.Equal(leftBounds, Presenter(left).Bounds);
+                Assert.Equal(rightBounds, Presenter(right).Bounds);
+            }
+        }
+
+        [Fact]
         public void WindowPropertiesChangeThePresenterAtOnce()
         {
             using (ShownForm shown = new ShownForm())
