@@ -145,6 +145,27 @@ namespace Telerik.WinControls.Docking.Tests
         }
 
         [Fact]
+        public void AutoHidingAndDockingBackLeaveEveryWindowItsBounds()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DockPanel top = shown.Panel("Top");
+                DockPanel bottom = shown.Panel("Bottom");
+                shown.Manager.SetDock(bottom, DockPosition.Bottom);
+                shown.Manager.SetDock(top, DockPosition.Top);
+                shown.Manager.SetDocument(new DocumentPane());
+                shown.Pump();
+                string before = ((Control)top.DefaultPresenter).Bounds + " " + ((Control)bottom.DefaultPresenter).Bounds;
+
+                shown.Manager.Hide(top, true);
+                shown.Pump();
+                top.DockState = DockState.Docked;
+                shown.Pump();
+                Assert.Equal(before, ((Control)top.DefaultPresenter).Bounds + " " + ((Control)bottom.DefaultPresenter).Bounds);
+            }
+        }
+
+        [Fact]
         public void DockingBackTheLastGroupOfAStripKeepsTheOtherGroups()
         {
             using (ShownForm shown = new ShownForm())
