@@ -425,7 +425,7 @@ namespace Telerik.WinControls.Docking
 				{
 					activatedControl.Bounds = clientBounds;
 				}
-				activatedControl.Visible = true;
+				activatedControl.Visible = clientBounds.Width > 0 && clientBounds.Height > 0;
 			}
 		}
 

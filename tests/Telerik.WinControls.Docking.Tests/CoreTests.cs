@@ -364,6 +364,25 @@ namespace Telerik.WinControls.Docking.Tests
         }
 
         [Fact]
+        public void AWindowSqueezedBelowItsPresentersCaptionIsNotShown()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DockPanel[] rows = new DockPanel[4];
+                for (int i = 0; i < rows.Length; i++)
+                {
+                    rows[i] = shown.Panel("Row");
+                    rows[i].PreferredDockSize = new Size(200, 200);
+                    shown.Manager.SetDock(rows[i], DockPosition.Bottom);
+                }
+                shown.Pump();
+
+                Assert.Equal(0, Presenter(rows[0]).DockPresenterElement.PresenterClientBounds.Height);
+                Assert.False(rows[0].Visible);
+            }
+        }
+
+        [Fact]
         public void ResizingTheSiteKeepsTheProportions()
         {
             using (ShownForm shown = new ShownForm())
