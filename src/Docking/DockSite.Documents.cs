@@ -184,10 +184,13 @@ namespace Telerik.WinControls.Docking
                 if (leaf.Value.DockState == DockState.TabbedDocument && leaf.Value.Count == 0)
                 {
                     this.DisposePresenter(leaf.Value);
-                    this.RemoveNode(leaf);
                     if (leaf == this.fillNode)
                     {
-                        this.fillNode = null;
+                        leaf.Value.DockState = DockState.Docked;
+                    }
+                    else
+                    {
+                        this.RemoveNode(leaf);
                     }
                 }
             }

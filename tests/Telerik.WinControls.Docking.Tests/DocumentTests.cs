@@ -199,6 +199,21 @@ namespace Telerik.WinControls.Docking.Tests
         }
 
         [Fact]
+        public void ADocumentAfterTheAreaWasRemovedComesBackInTheMiddle()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                shown.Manager.SetDock(shown.Panel("Left"), DockPosition.Left);
+                shown.Manager.SetDock(shown.Panel("Right"), DockPosition.Right);
+                Rectangle area = Presenter(Document(shown, "One")).Bounds;
+                shown.Manager.CloseAllDocuments(true);
+                shown.Pump();
+
+                Assert.Equal(area, Presenter(Document(shown, "Two")).Bounds);
+            }
+        }
+
+        [Fact]
         public void NewTabGroupsSplitTheDocumentsAndAnEmptiedGroupGoes()
         {
             using (ShownForm shown = new ShownForm())
