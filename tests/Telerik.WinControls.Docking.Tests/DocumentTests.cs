@@ -214,6 +214,19 @@ namespace Telerik.WinControls.Docking.Tests
         }
 
         [Fact]
+        public void AToolWindowDockedToFillAmongDocumentsIsATabbedDocument()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DocumentPane document = Document(shown, "One");
+                DockPanel panel = shown.Panel("Panel");
+                shown.Manager.SetDock(panel, DockPosition.Fill);
+
+                Assert.Equal(new IDockable[] { document, panel }, shown.Manager.Documents.Cast<IDockable>());
+            }
+        }
+
+        [Fact]
         public void NewTabGroupsSplitTheDocumentsAndAnEmptiedGroupGoes()
         {
             using (ShownForm shown = new ShownForm())
