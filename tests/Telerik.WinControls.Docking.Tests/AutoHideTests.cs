@@ -123,6 +123,27 @@ namespace Telerik.WinControls.Docking.Tests
         }
 
         [Fact]
+        public void PressingAndReleasingThePanelsEdgeWithoutMovingKeepsItsSize()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DockPanel explorer = shown.Panel("Explorer");
+                shown.Manager.SetDock(explorer, DockPosition.Left);
+                shown.Manager.Hide(explorer, true);
+                shown.Pump();
+                AutoHidePanel panel = shown.Manager.AutoHidePanel;
+                Hover(Strip(shown.Manager, DockStyle.Left), new Point(10, 25));
+                Size size = panel.Size;
+
+                Point grip = new Point(size.Width - 2, 100);
+                Cursor.Position = panel.PointToScreen(grip);
+                ShownForm.Mouse(panel, "OnMouseDown", grip, MouseButtons.Left);
+                ShownForm.Mouse(panel, "OnMouseUp", grip, MouseButtons.Left);
+                Assert.Equal(size, panel.Size);
+            }
+        }
+
+        [Fact]
         public void DockingBackRemovesTheTabAndTextChangesShowOnIt()
         {
             using (ShownForm shown = new ShownForm())

@@ -231,6 +231,7 @@ namespace Telerik.WinControls.Docking
                 {
                     beginSplitterDistance = Parent.PointToClient(Control.MousePosition).Y;
                 }
+                splitterDistance = beginSplitterDistance;
                 resizing = true;
             }
         }
