@@ -199,6 +199,34 @@ namespace Telerik.WinControls.Docking.Tests
         }
 
         [Fact]
+        public void ADocumentAfterTheAreaWasRemovedComesBackInTheMiddle()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                shown.Manager.SetDock(shown.Panel("Left"), DockPosition.Left);
+                shown.Manager.SetDock(shown.Panel("Right"), DockPosition.Right);
+                Rectangle area = Presenter(Document(shown, "One")).Bounds;
+                shown.Manager.CloseAllDocuments(true);
+                shown.Pump();
+
+                Assert.Equal(area, Presenter(Document(shown, "Two")).Bounds);
+            }
+        }
+
+        [Fact]
+        public void AToolWindowDockedToFillAmongDocumentsIsATabbedDocument()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DocumentPane document = Document(shown, "One");
+                DockPanel panel = shown.Panel("Panel");
+                shown.Manager.SetDock(panel, DockPosition.Fill);
+
+                Assert.Equal(new IDockable[] { document, panel }, shown.Manager.Documents.Cast<IDockable>());
+            }
+        }
+
+        [Fact]
         public void NewTabGroupsSplitTheDocumentsAndAnEmptiedGroupGoes()
         {
             using (ShownForm shown = new ShownForm())
