@@ -10,6 +10,7 @@ namespace Telerik.WinControls.Docking
     {
         private const int DEFAULT_WIDHT = 100;
         private const int DEFAULT_HEIGHT = 200;
+        private const int WM_PARENTNOTIFY = 0x0210;
 
         private static readonly object ActivatedEventKey = new object();
         private static readonly object DeactivatedEventKey = new object();
@@ -379,6 +380,23 @@ namespace Telerik.WinControls.Docking
             }
             this.Focus();
             this.OnActivated(new EventArgs());
+        }
+
+        // A press on the window or on its content activates it
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            this.Activate();
+        }
+
+        protected override void WndProc(ref Message m)
+        {
+            if (m.Msg == WM_PARENTNOTIFY && (m.WParam.ToInt32() & 0xFFFF) == WindowMessages.WM_LBUTTONDOWN)
+            {
+                this.Activate();
+            }
+
+            base.WndProc(ref m);
         }
 
         #region Events

@@ -112,6 +112,25 @@ namespace Telerik.WinControls.Docking.Tests
         }
 
         [Fact]
+        public void APressInADocumentsContentActivatesTheDocument()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DocumentPane document = Document(shown, "One");
+                document.Controls.Add(new TextBox());
+                DockPanel panel = shown.Panel("Panel");
+                shown.Manager.SetDock(panel, DockPosition.Left);
+                panel.Activate();
+
+                // Mono tells the TextBox's parent of a press in it with WM_PARENTNOTIFY
+                Message press = Message.Create(document.Handle, 0x0210, (IntPtr)0x0201, IntPtr.Zero);
+                typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(document, new object[] { press });
+                Assert.True(Presenter(document).IsActive);
+                Assert.False(panel.DefaultPresenter.IsActive);
+            }
+        }
+
+        [Fact]
         public void PresenterButtonsAndMouseCloseListHideAndOfferTheTabMenu()
         {
             using (ShownForm shown = new ShownForm())
