@@ -207,6 +207,10 @@ namespace Telerik.WinControls.Docking
                     tab.Element.DockState  = Docking.DockState.Hidden ;
                 
             }
+            else if (e.Button == MouseButtons.Left && !IsActive && tabStripElement.SelectedTab.Bounds.Contains(new Point(e.X, e.Y)))
+            {
+                (tabStripElement.SelectedTab as DockableTab).Element.Activate();
+            }
            
         }
 

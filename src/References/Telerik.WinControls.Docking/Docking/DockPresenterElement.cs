@@ -486,7 +486,10 @@ namespace Telerik.WinControls.Docking
 
         void TabStripElement_TabClicked(object sender, TabEventArgs args)
         {
-            this.Activate();
+            if (!this.IsActive)
+            {
+                ((DockableTab)this.tabStripElement.SelectedTab).Element.Activate();
+            }
         }
 
         void tabStripElement_TabSelecting(object sender, TabCancelEventArgs args)
