@@ -45,6 +45,23 @@ namespace Telerik.WinControls.Docking.Tests
         }
 
         [Fact]
+        public void OpeningSelectsTheActiveWindowWhenItFloats()
+        {
+            using (ShownForm shown = new ShownForm())
+            using (DefaultDockableSelector selector = Open(shown))
+            {
+                selector.HideSelector(false);
+                DockPanel floating = shown.Panel("Floating");
+                shown.Manager.SetDock(floating, DockPosition.Right);
+                shown.Manager.Float(floating);
+                floating.Activate();
+
+                selector.ShowSelector(shown.Form);
+                Assert.Same(floating, Content(selector).List.SelectedItem.Tag);
+            }
+        }
+
+        [Fact]
         public void NextWrapsToTheFirstAndClosingActivatesTheSelectedWindow()
         {
             using (ShownForm shown = new ShownForm())
