@@ -5,7 +5,7 @@ using Telerik.WinControls.Docking.Assistance;
 namespace Telerik.WinControls.Docking
 {
     /// <summary>
-    /// Opens the quick navigator (a DefaultDockableSelector) on Ctrl+Tab while the manager's form is active;
+    /// Opens the quick navigator (a DefaultDockableSelector) on Ctrl+Tab while the manager's form or one of its float forms is active;
     /// each further Tab selects the next window, releasing Ctrl activates the selected one.
     /// </summary>
     public class QuickAccessManager : IMessageFilter, IDisposable
@@ -31,7 +31,8 @@ namespace Telerik.WinControls.Docking
             {
                 Form form = this.manager.FindForm();
                 Control target = Control.FromChildHandle(m.HWnd);
-                if (form == null || target == null || target.FindForm() != form)
+                FloatContainer floating = target == null ? null : target.FindForm() as FloatContainer;
+                if (form == null || target == null || target.FindForm() != form && (floating == null || !this.manager.DockingSites.Contains(floating.DockingSite)))
                 {
                     if (this.selector == null || !this.selector.IsVisible)
                     {
