@@ -16,15 +16,19 @@ namespace Telerik.WinControls.Docking
     public delegate void AutoHideTabGroupHandler(object sender, AutoHideTabGroupEventArgs e);
 
     /// <summary>
-    /// Data of the DockingStateChanged event: the new state of a window.
+    /// Data of the DockingStateChanged event: the new and the old state of a window.
     /// </summary>
     public class DockingChangedEventArgs : EventArgs
     {
         private DockState newState;
+        private DockState oldState;
+        private IDockable dockable;
 
         public DockingChangedEventArgs(DockState newState, DockState oldState, IDockable dockable)
         {
             this.newState = newState;
+            this.oldState = oldState;
+            this.dockable = dockable;
         }
 
         /// <summary>
@@ -37,6 +41,22 @@ namespace Telerik.WinControls.Docking
                 return this.newState;
             }
         }
+
+        public DockState OldDockState
+        {
+            get
+            {
+                return this.oldState;
+            }
+        }
+
+        public IDockable Dockable
+        {
+            get
+            {
+                return this.dockable;
+            }
+        }
     }
 
     /// <summary>
@@ -45,10 +65,14 @@ namespace Telerik.WinControls.Docking
     public class DockingChangingEventArgs : CancelEventArgs
     {
         private DockState newState;
+        private DockState oldState;
+        private IDockable dockable;
 
         public DockingChangingEventArgs(DockState newState, DockState oldState, IDockable dockable)
         {
             this.newState = newState;
+            this.oldState = oldState;
+            this.dockable = dockable;
         }
 
         /// <summary>
@@ -59,6 +83,22 @@ namespace Telerik.WinControls.Docking
             get
             {
                 return this.newState;
+            }
+        }
+
+        public DockState OldDockState
+        {
+            get
+            {
+                return this.oldState;
+            }
+        }
+
+        public IDockable Dockable
+        {
+            get
+            {
+                return this.dockable;
             }
         }
     }
