@@ -260,6 +260,23 @@ namespace Telerik.WinControls.Docking.Tests
         }
 
         [Fact]
+        public void ACancelledChangeToTabbedDocumentLeavesADocumentPaneDocked()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DocumentPane document = new DocumentPane();
+                shown.Manager.SetDock(document, DockPosition.Left);
+                DockState old = DockState.Default;
+                shown.Manager.DockingStateChanging += delegate(object sender, DockingChangingEventArgs e) { old = e.OldDockState; e.Cancel = true; };
+
+                document.DockState = DockState.TabbedDocument;
+                Assert.Equal(DockState.Docked, old);
+                Assert.Equal(DockState.Docked, document.DockState);
+                Assert.Empty(shown.Manager.Documents);
+            }
+        }
+
+        [Fact]
         public void MdiChildrenBecomeDocumentsWhileAutoDetected()
         {
             using (ShownForm shown = new ShownForm())

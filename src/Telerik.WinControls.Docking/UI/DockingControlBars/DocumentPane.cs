@@ -120,12 +120,13 @@ namespace Telerik.WinControls.Docking
                 }
                 else
                 {
-                    dockState = value;
-
                     if (manager == null)
+                    {
+                        dockState = value;
                         return;
+                    }
 
-                    switch (dockState)
+                    switch (value)
                     {                    
                         case DockState.Floating:
                             this.DockManager.Float(this);
