@@ -107,6 +107,28 @@ namespace Telerik.WinControls.Docking.Tests
         }
 
         [Fact]
+        public void ACancelledDockLeavesTheWindowInItsFloatForm()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DockPanel output = shown.Panel("Output");
+                shown.Manager.SetDock(output, DockPosition.Bottom);
+                shown.Manager.Float(output);
+                shown.Pump();
+                Form form = output.FindForm();
+                DockState old = DockState.Default;
+                shown.Manager.DockingStateChanging += delegate(object sender, DockingChangingEventArgs e) { old = e.OldDockState; e.Cancel = true; };
+
+                shown.Manager.SetDock(output, DockPosition.Left);
+                shown.Pump();
+                Assert.Equal(DockState.Floating, old);
+                Assert.Equal(DockState.Floating, output.DockState);
+                Assert.Same(form, output.FindForm());
+                Assert.True(form.Visible && output.Visible);
+            }
+        }
+
+        [Fact]
         public void ClosingAFloatFormHidesItsWindowsUntilShown()
         {
             using (ShownForm shown = new ShownForm())

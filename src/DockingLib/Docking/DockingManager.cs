@@ -589,10 +589,6 @@ namespace Telerik.WinControls.Docking
         {
             if (!AllowDocking)
                 return;
-            if (dockable.DockingSite != null && dockable.DockingSite != this.DockingSite)
-            {
-                ((DockSite)dockable.DockingSite).Remove(dockable, false);
-            }
             this.DockingSite.SetDock(dockable, dockPosition);
         }
 
@@ -600,10 +596,6 @@ namespace Telerik.WinControls.Docking
         {
             if (!AllowDocking)
                 return;
-            if (dockable.DockingSite != null && dockable.DockingSite != this.DockingSite)
-            {
-                ((DockSite)dockable.DockingSite).Remove(dockable, false);
-            }
             this.DockingSite.SetDock(dockable, host, dockPosition);
         }
 
@@ -611,10 +603,6 @@ namespace Telerik.WinControls.Docking
         {
             if (!AllowDocking)
                 return;
-            if (dockable.DockingSite != null && dockable.DockingSite != site)
-            {
-                ((DockSite)dockable.DockingSite).Remove(dockable, false);
-            }
             site.SetDock(dockable, dockPosition);
         }
 
@@ -622,10 +610,6 @@ namespace Telerik.WinControls.Docking
         {
             if (!AllowDocking)
                 return;
-            if (dockable.DockingSite != null && dockable.DockingSite != site)
-            {
-                ((DockSite)dockable.DockingSite).Remove(dockable, false);
-            }
             site.SetDock(dockable, host, dockPosition);
         }
 
