@@ -170,5 +170,25 @@ namespace Telerik.WinControls.Docking.Tests
                 Assert.Equal(new[] { "Tasks" }, new[] { strip.Items[0].Text });
             }
         }
+
+        [Fact]
+        public void ResetDisposesAutoHiddenWindowsAndHidesTheSlidOutPanel()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DockPanel explorer = shown.Panel("Explorer");
+                shown.Manager.SetDock(explorer, DockPosition.Left);
+                shown.Manager.Hide(explorer, true);
+                shown.Pump();
+                Hover(Strip(shown.Manager, DockStyle.Left), new Point(10, 25));
+                Assert.True(shown.Manager.AutoHidePanel.Visible);
+
+                shown.Manager.Reset();
+                shown.Pump();
+                Assert.True(explorer.IsDisposed);
+                Assert.Null(explorer.DockingSite);
+                Assert.False(shown.Manager.AutoHidePanel.Visible);
+            }
+        }
     }
 }

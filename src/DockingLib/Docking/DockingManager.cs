@@ -1197,11 +1197,11 @@ namespace Telerik.WinControls.Docking
         public void Reset()
         {
             this.SuspendLayout();
-            AutoHideClear();
             DockSite primarySite = this.PrimarySite as DockSite;
             if (primarySite != null)
             {
                 DockableWindowCollection localDockables = primarySite.ManagedDockables;
+                localDockables.AddRange(this.GetManagedDockables(DockState.AutoHide));
                 while (localDockables.Count > 0)
                 {
                     primarySite.Remove(localDockables[0]);
@@ -1209,6 +1209,7 @@ namespace Telerik.WinControls.Docking
                     localDockables.RemoveAt(0);
                 }
             }
+            AutoHideClear();
             while (this.dockingSites.Count > 1)
             { 
                 DockSite docSite = this.dockingSites[1] as DockSite;
