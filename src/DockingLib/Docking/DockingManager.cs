@@ -589,10 +589,6 @@ namespace Telerik.WinControls.Docking
         {
             if (!AllowDocking)
                 return;
-            if (dockable.DockingSite != null && dockable.DockingSite != this.DockingSite)
-            {
-                ((DockSite)dockable.DockingSite).Remove(dockable, false);
-            }
             this.DockingSite.SetDock(dockable, dockPosition);
         }
 
@@ -600,10 +596,6 @@ namespace Telerik.WinControls.Docking
         {
             if (!AllowDocking)
                 return;
-            if (dockable.DockingSite != null && dockable.DockingSite != this.DockingSite)
-            {
-                ((DockSite)dockable.DockingSite).Remove(dockable, false);
-            }
             this.DockingSite.SetDock(dockable, host, dockPosition);
         }
 
@@ -611,10 +603,6 @@ namespace Telerik.WinControls.Docking
         {
             if (!AllowDocking)
                 return;
-            if (dockable.DockingSite != null && dockable.DockingSite != site)
-            {
-                ((DockSite)dockable.DockingSite).Remove(dockable, false);
-            }
             site.SetDock(dockable, dockPosition);
         }
 
@@ -622,10 +610,6 @@ namespace Telerik.WinControls.Docking
         {
             if (!AllowDocking)
                 return;
-            if (dockable.DockingSite != null && dockable.DockingSite != site)
-            {
-                ((DockSite)dockable.DockingSite).Remove(dockable, false);
-            }
             site.SetDock(dockable, host, dockPosition);
         }
 
@@ -1213,11 +1197,11 @@ namespace Telerik.WinControls.Docking
         public void Reset()
         {
             this.SuspendLayout();
-            AutoHideClear();
             DockSite primarySite = this.PrimarySite as DockSite;
             if (primarySite != null)
             {
                 DockableWindowCollection localDockables = primarySite.ManagedDockables;
+                localDockables.AddRange(this.GetManagedDockables(DockState.AutoHide));
                 while (localDockables.Count > 0)
                 {
                     primarySite.Remove(localDockables[0]);
@@ -1225,6 +1209,7 @@ namespace Telerik.WinControls.Docking
                     localDockables.RemoveAt(0);
                 }
             }
+            AutoHideClear();
             while (this.dockingSites.Count > 1)
             { 
                 DockSite docSite = this.dockingSites[1] as DockSite;
