@@ -141,5 +141,27 @@ namespace Telerik.WinControls.Docking.Tests
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void ALayoutWithoutASiteOrWithoutATreeThrowsAndKeepsTheLayout()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DockPanel[] panels = DockFive(shown);
+                string before = Describe(shown.Manager);
+                string file = Path.GetTempFileName();
+                File.WriteAllText(file, "<XmlDockingManager/>");
+
+                Assert.Throws<InvalidOperationException>(() => shown.Manager.LoadXML(file));
+                Assert.Throws<InvalidOperationException>(() => shown.Manager.DockLayout = "<XmlDockingManager><Site/></XmlDockingManager>");
+                shown.Pump();
+
+                Assert.Equal(before, Describe(shown.Manager));
+                Assert.True(panels[4].FindForm().Visible);
+                panels[2].Activate();
+                Assert.Same(panels[2], shown.Manager.PrimarySite.Active);
+                File.Delete(file);
+            }
+        }
     }
 }

@@ -464,6 +464,9 @@ namespace Telerik.WinControls.Docking
              StringReader sr = new StringReader(xmlContent);
              XmlDockingManagerSerializer serializer = new XmlDockingManagerSerializer();
             XmlDockingManager xmlManager = serializer.Deserialize(sr) as XmlDockingManager;
+            // a layout without a site, or with a site without a tree, is not a saved layout: refused before anything is closed
+            if (xmlManager.Sites.Count == 0 || xmlManager.Sites.Exists(delegate(XmlDockSite site) { return site.Root == null; }))
+                throw new InvalidOperationException("The XML is not a saved docking layout.");
             this.LoadFromXmlCore(xmlManager);
             this.OnLayoutLoaded();
         }
@@ -1277,6 +1280,9 @@ namespace Telerik.WinControls.Docking
 		XmlDockingManagerSerializer serializer = new XmlDockingManagerSerializer();
             XmlDockingManager xmlManager = serializer.Deserialize(reader) as XmlDockingManager;
             reader.Close();
+            // as in SetTreeXml, and before the events stop
+            if (xmlManager.Sites.Count == 0 || xmlManager.Sites.Exists(delegate(XmlDockSite site) { return site.Root == null; }))
+                throw new InvalidOperationException("The XML is not a saved docking layout.");
        	ProcessEvents = false;
 
             this.LoadFromXmlCore(xmlManager);
