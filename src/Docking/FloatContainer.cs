@@ -101,7 +101,8 @@ namespace Telerik.WinControls.Docking
                 shown = shown || dockable.DockState != DockState.Hidden;
             }
 
-            if (this.Created)
+            // a form never shown (one loaded closed) shows with its first window shown, but not while the layout loads
+            if (this.Created || shown && this.manager != null && !this.manager.LoadingLayout)
             {
                 this.Visible = shown;
             }

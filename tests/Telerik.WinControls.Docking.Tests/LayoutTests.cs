@@ -163,5 +163,24 @@ namespace Telerik.WinControls.Docking.Tests
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void AWindowOfAFloatFormSavedClosedShowsInItAfterALoad()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DockPanel floating = DockFive(shown)[4];
+                floating.FindForm().Close();
+                shown.Manager.DockLayout = shown.Manager.DockLayout;
+                shown.Pump();
+                Assert.False(floating.FindForm().Visible);
+
+                floating.Show();
+                shown.Pump();
+                Assert.True(floating.FindForm().Visible);
+                Assert.True(floating.Visible);
+                Assert.Equal(new System.Drawing.Point(300, 200), floating.FindForm().Location);
+            }
+        }
     }
 }
