@@ -17,17 +17,13 @@ namespace Telerik.WinControls.Docking
         }
 
         /// <summary>
-        /// Gets or sets the value of the node.
+        /// Gets the value of the node.
         /// </summary>
         public T Value
         {
             get
             {
                 return this.value;
-            }
-            set
-            {
-                this.value = value;
             }
         }
 

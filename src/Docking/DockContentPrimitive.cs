@@ -8,8 +8,5 @@ namespace Telerik.WinControls.Docking
     /// </summary>
     public class DockContentPrimitive : FillPrimitive
     {
-        public DockContentPrimitive()
-        {
-        }
     }
 }

@@ -195,9 +195,6 @@ namespace Telerik.WinControls.Docking
     /// </summary>
     public interface IDropTarget
     {
-        Rectangle DropTargetFrame { get; }
-
-        bool IsDropAllowed(object draggedInstance);
     }
 
     /// <summary>
@@ -224,15 +221,11 @@ namespace Telerik.WinControls.Docking.Assistance
     {
         bool IsVisible { get; }
 
-        Rectangle FormBounds { get; }
-
         void SetDockingManager(IDockManager manager);
 
         void ShowSelector(Form owner);
 
         void HideSelector(bool selectWindow);
-
-        void OnSelectWindow();
 
         void OnSelectNextWindow();
     }

@@ -15,7 +15,6 @@ namespace Telerik.WinControls.Docking
         private IDockable activeElement;
         private Rectangle bounds;
         private Size preferredDockSize;
-        private Size preferredFloatSize;
         private Orientation orientation = Orientation.Horizontal;
         private bool buildList = true;
         private bool visible = true;
@@ -295,11 +294,7 @@ namespace Telerik.WinControls.Docking
         {
             get
             {
-                return this.preferredFloatSize;
-            }
-            set
-            {
-                this.preferredFloatSize = value;
+                return Size.Empty;
             }
         }
 

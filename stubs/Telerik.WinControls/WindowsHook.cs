@@ -38,10 +38,6 @@ namespace Telerik.WinControls
         public struct MSLLHOOKSTRUCT
         {
             public POINT pt;
-            public int mouseData;
-            public int flags;
-            public int time;
-            public IntPtr dwExtraInfo;
         }
 
         private bool installed;
@@ -86,7 +82,6 @@ namespace Telerik.WinControls
             MSLLHOOKSTRUCT data = new MSLLHOOKSTRUCT();
             data.pt.x = Control.MousePosition.X;
             data.pt.y = Control.MousePosition.Y;
-            data.time = Environment.TickCount;
 
             IntPtr pointer = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(MSLLHOOKSTRUCT)));
             try
