@@ -6,6 +6,7 @@ using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using Telerik.WinControls;
+using Telerik.WinControls.Themes;
 using Telerik.WinControls.UI;
 using Telerik.WinControls.Docking.Assistance;
 using Telerik.WinControls.Layouts;
