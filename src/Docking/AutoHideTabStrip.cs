@@ -11,7 +11,7 @@ namespace Telerik.WinControls.Docking
     [ToolboxItem(false)]
     public class AutoHideTabStrip : RadControl
     {
-        private const int StripThickness = 25;
+        private const int STRIP_THICKNESS = 25;
 
         private DockTabStripElement tabStripElement;
         private AutoHideTabGroupCollection tabGroups;
@@ -24,11 +24,11 @@ namespace Telerik.WinControls.Docking
 
             if (dock == DockStyle.Left || dock == DockStyle.Right)
             {
-                this.Width = StripThickness;
+                this.Width = STRIP_THICKNESS;
             }
             else
             {
-                this.Height = StripThickness;
+                this.Height = STRIP_THICKNESS;
             }
 
             switch (dock)

@@ -9,18 +9,18 @@ namespace Telerik.WinControls.Docking
     /// </summary>
     public class CaptionButton : RadItem
     {
-        private const int ButtonSize = 16;
+        private const int BUTTON_SIZE = 16;
 
         /// <summary>
         /// The glyph of a close button, shown by default.
         /// </summary>
-        public const string CloseGlyph = "\u00D7";
+        public const string CLOSE_GLYPH = "\u00D7";
 
         private TextPrimitive glyph;
 
         public CaptionButton()
         {
-            this.Text = CloseGlyph;
+            this.Text = CLOSE_GLYPH;
         }
 
         protected override void CreateChildElements()
@@ -32,7 +32,7 @@ namespace Telerik.WinControls.Docking
             this.glyph.Text = this.Text;
             this.Children.Add(this.glyph);
 
-            this.MinSize = new Size(ButtonSize, ButtonSize);
+            this.MinSize = new Size(BUTTON_SIZE, BUTTON_SIZE);
         }
 
         public override string Text

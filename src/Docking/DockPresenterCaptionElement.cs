@@ -13,13 +13,13 @@ namespace Telerik.WinControls.Docking
     /// </summary>
     public class DockPresenterCaptionElement : RadItem
     {
-        private const int MinCaptionHeight = 20;
-        private const int ButtonSpacing = 2;
-        private const int TextIndent = 4;
+        private const int MIN_CAPTION_HEIGHT = 20;
+        private const int BUTTON_SPACING = 2;
+        private const int TEXT_INDENT = 4;
 
-        private const string PinnedGlyph = "\u22A5";
-        private const string UnpinnedGlyph = "\u22A2";
-        private const string DropDownGlyph = "\u25BE";
+        private const string PINNED_GLYPH = "\u22A5";
+        private const string UNPINNED_GLYPH = "\u22A2";
+        private const string DROP_DOWN_GLYPH = "\u25BE";
 
         private DockPresenterElement owner;
         private FillPrimitive fill;
@@ -55,13 +55,13 @@ namespace Telerik.WinControls.Docking
             this.textPrimitive.Text = this.Text;
             this.Children.Add(this.textPrimitive);
 
-            this.dropDownButton = this.CreateButton("DockPresenterCaptionDropDown", DropDownGlyph);
+            this.dropDownButton = this.CreateButton("DockPresenterCaptionDropDown", DROP_DOWN_GLYPH);
             this.dropDownButton.Click += new EventHandler(this.dropDownButton_Click);
 
-            this.hideButton = this.CreateButton("DockPresenterCaptionButtonHide", this.pinned ? PinnedGlyph : UnpinnedGlyph);
+            this.hideButton = this.CreateButton("DockPresenterCaptionButtonHide", this.pinned ? PINNED_GLYPH : UNPINNED_GLYPH);
             this.hideButton.Click += new EventHandler(this.hideButton_Click);
 
-            this.closeButton = this.CreateButton("DockPresenterCaptionButtonClose", CaptionButton.CloseGlyph);
+            this.closeButton = this.CreateButton("DockPresenterCaptionButtonClose", CaptionButton.CLOSE_GLYPH);
             this.closeButton.Click += new EventHandler(this.closeButton_Click);
 
             this.Deactivate();
@@ -198,7 +198,7 @@ namespace Telerik.WinControls.Docking
             this.pinned = pinned;
             if (this.hideButton != null)
             {
-                this.hideButton.Text = pinned ? PinnedGlyph : UnpinnedGlyph;
+                this.hideButton.Text = pinned ? PINNED_GLYPH : UNPINNED_GLYPH;
             }
         }
 
@@ -226,7 +226,7 @@ namespace Telerik.WinControls.Docking
 
         public override Size GetPreferredSizeCore(Size proposedSize)
         {
-            int height = MinCaptionHeight;
+            int height = MIN_CAPTION_HEIGHT;
             if (this.textPrimitive != null)
             {
                 height = Math.Max(height, Size.Ceiling(this.textPrimitive.GetTextSize()).Height + 4);
@@ -242,7 +242,7 @@ namespace Telerik.WinControls.Docking
             this.fill.SetBounds(bounds);
             this.border.SetBounds(bounds);
 
-            int right = bounds.Right - ButtonSpacing;
+            int right = bounds.Right - BUTTON_SPACING;
             CaptionButton[] buttons = new CaptionButton[] { this.closeButton, this.hideButton, this.dropDownButton };
             foreach (CaptionButton button in buttons)
             {
@@ -255,10 +255,10 @@ namespace Telerik.WinControls.Docking
                 int top = Math.Max(0, (bounds.Height - size.Height) / 2);
                 right -= size.Width;
                 button.SetBounds(new Rectangle(right, top, size.Width, size.Height));
-                right -= ButtonSpacing;
+                right -= BUTTON_SPACING;
             }
 
-            this.textPrimitive.SetBounds(new Rectangle(TextIndent, 0, Math.Max(0, right - TextIndent), bounds.Height));
+            this.textPrimitive.SetBounds(new Rectangle(TEXT_INDENT, 0, Math.Max(0, right - TEXT_INDENT), bounds.Height));
         }
 
         #endregion

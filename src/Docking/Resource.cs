@@ -7,7 +7,7 @@ namespace Telerik.WinControls.Docking
     /// </summary>
     internal static class Resource
     {
-        private const string ResourcePrefix = "Telerik.WinControls.Docking.Resources.";
+        private const string RESOURCE_PREFIX = "Telerik.WinControls.Docking.Resources.";
 
         /// <summary>
         /// Gets the bytes of the cursor shown while a document is dragged.
@@ -22,7 +22,7 @@ namespace Telerik.WinControls.Docking
 
         private static byte[] GetBytes(string fileName)
         {
-            using (Stream stream = typeof(Resource).Assembly.GetManifestResourceStream(ResourcePrefix + fileName))
+            using (Stream stream = typeof(Resource).Assembly.GetManifestResourceStream(RESOURCE_PREFIX + fileName))
             {
                 if (stream == null)
                 {

@@ -20,7 +20,7 @@ namespace Telerik.WinControls
     /// </summary>
     public class RadControl : Control, ISupportInitialize
     {
-        private const int MaxLayoutPasses = 4;
+        private const int MAX_LAYOUT_PASSES = 4;
 
         private RootRadElement rootElement;
         private string themeName;
@@ -135,7 +135,7 @@ namespace Telerik.WinControls
             try
             {
                 ComponentElementTree tree = this.rootElement.ElementTree;
-                for (int pass = 0; pass < MaxLayoutPasses; pass++)
+                for (int pass = 0; pass < MAX_LAYOUT_PASSES; pass++)
                 {
                     int changes = tree.BoundsChanges;
                     this.rootElement.SetBoundsCore(this.ClientRectangle);

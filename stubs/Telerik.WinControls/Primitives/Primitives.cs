@@ -64,7 +64,7 @@ namespace Telerik.WinControls.Primitives
     /// </summary>
     public class TextPrimitive : RadElement
     {
-        private const TextFormatFlags MeasureFlags = TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine | TextFormatFlags.NoPadding;
+        private const TextFormatFlags MEASURE_FLAGS = TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine | TextFormatFlags.NoPadding;
 
         private string text = string.Empty;
 
@@ -100,7 +100,7 @@ namespace Telerik.WinControls.Primitives
                 return new SizeF(0, font.Height);
             }
 
-            Size size = TextRenderer.MeasureText(this.text, font, new Size(int.MaxValue, int.MaxValue), MeasureFlags);
+            Size size = TextRenderer.MeasureText(this.text, font, new Size(int.MaxValue, int.MaxValue), MEASURE_FLAGS);
             return new SizeF(size.Width, Math.Max(size.Height, font.Height));
         }
 
@@ -133,7 +133,7 @@ namespace Telerik.WinControls.Primitives
 
         internal static TextFormatFlags GetFormatFlags(ContentAlignment alignment)
         {
-            TextFormatFlags flags = MeasureFlags | TextFormatFlags.EndEllipsis |
+            TextFormatFlags flags = MEASURE_FLAGS | TextFormatFlags.EndEllipsis |
                 TextFormatFlags.PreserveGraphicsTranslateTransform | TextFormatFlags.PreserveGraphicsClipping;
             switch (alignment)
             {

@@ -140,7 +140,7 @@ namespace Telerik.WinControls.UI
     /// </summary>
     public class RadDropDownButtonElement : RadItem
     {
-        private const int ArrowWidth = 10;
+        private const int ARROW_WIDTH = 10;
 
         private RadItemCollection items = new RadItemCollection();
         private bool showArrow = true;
@@ -231,7 +231,7 @@ namespace Telerik.WinControls.UI
         public override Size GetPreferredSizeCore(Size proposedSize)
         {
             Size text = string.IsNullOrEmpty(this.Text) ? new Size(0, this.Font.Height) : TextRenderer.MeasureText(this.Text, this.Font);
-            int width = text.Width + (this.showArrow ? ArrowWidth : 0) + this.Padding.Horizontal;
+            int width = text.Width + (this.showArrow ? ARROW_WIDTH : 0) + this.Padding.Horizontal;
             int height = text.Height + this.Padding.Vertical;
             return new Size(Math.Max(width, 16), Math.Max(height, 16));
         }
@@ -252,7 +252,7 @@ namespace Telerik.WinControls.UI
                 }
             }
 
-            int arrowRoom = this.showArrow ? ArrowWidth : 0;
+            int arrowRoom = this.showArrow ? ARROW_WIDTH : 0;
             if (!string.IsNullOrEmpty(this.Text))
             {
                 Rectangle textRect = new Rectangle(this.Padding.Left, 0, Math.Max(0, rect.Width - this.Padding.Horizontal - arrowRoom), rect.Height);
@@ -262,7 +262,7 @@ namespace Telerik.WinControls.UI
 
             if (this.showArrow)
             {
-                int centerX = rect.Width - this.Padding.Right - ArrowWidth / 2;
+                int centerX = rect.Width - this.Padding.Right - ARROW_WIDTH / 2;
                 int centerY = rect.Height / 2;
                 Point[] arrow = new Point[]
                 {

@@ -65,8 +65,8 @@ namespace Telerik.WinControls.UI
     /// </summary>
     public class TabItem : RadItem
     {
-        private const int ImageTextGap = 3;
-        private const int FitImageSize = 16;
+        private const int IMAGE_TEXT_GAP = 3;
+        private const int FIT_IMAGE_SIZE = 16;
 
         private ImagePrimitive imagePrimitive;
         private TextPrimitive textPrimitive;
@@ -201,7 +201,7 @@ namespace Telerik.WinControls.UI
             Size size = this.imagePrimitive.Image.Size;
             if (this.imagePrimitive.ImageScaling == ImageScaling.SizeToFit && size.Width > 0 && size.Height > 0)
             {
-                int side = contentHeight > 0 ? Math.Min(FitImageSize, contentHeight) : FitImageSize;
+                int side = contentHeight > 0 ? Math.Min(FIT_IMAGE_SIZE, contentHeight) : FIT_IMAGE_SIZE;
                 float scale = Math.Min((float)side / size.Width, (float)side / size.Height);
                 size = new Size((int)(size.Width * scale), (int)(size.Height * scale));
             }
@@ -233,7 +233,7 @@ namespace Telerik.WinControls.UI
             }
 
             Size image = this.GetImageSize(text.Height);
-            int gap = image.Width > 0 && text.Width > 0 ? ImageTextGap : 0;
+            int gap = image.Width > 0 && text.Width > 0 ? IMAGE_TEXT_GAP : 0;
             Size size = new Size(
                 text.Width + gap + image.Width + this.Padding.Horizontal,
                 Math.Max(text.Height, image.Height) + this.Padding.Vertical);
@@ -258,7 +258,7 @@ namespace Telerik.WinControls.UI
             Rectangle client = this.ClientRectangle;
             Size image = this.GetImageSize(client.Height);
             Size text = this.GetTextSize(client.Size);
-            int gap = image.Width > 0 && text.Width > 0 ? ImageTextGap : 0;
+            int gap = image.Width > 0 && text.Width > 0 ? IMAGE_TEXT_GAP : 0;
             int textWidth = Math.Max(0, Math.Min(text.Width, client.Width - image.Width - gap));
             int textHeight = Math.Min(text.Height, client.Height);
             int textTop = client.Y + (client.Height - textHeight) / 2;
@@ -317,7 +317,7 @@ namespace Telerik.WinControls.UI
             {
                 graphics.DrawImage(this.imagePrimitive.Image,
                     new Rectangle(left, client.Y + (client.Height - image.Height) / 2, image.Width, image.Height));
-                left += image.Width + ImageTextGap;
+                left += image.Width + IMAGE_TEXT_GAP;
             }
 
             using (StringFormat format = new StringFormat(StringFormatFlags.NoWrap))
@@ -358,7 +358,7 @@ namespace Telerik.WinControls.UI
     /// </summary>
     public class TabLayoutPanel : LayoutPanel
     {
-        private const int MinTabLength = 24;
+        private const int MIN_TAB_LENGTH = 24;
 
         private RadTabStripElement tabStrip;
         private bool shrinkMode;
@@ -456,7 +456,7 @@ namespace Telerik.WinControls.UI
             {
                 for (int i = 0; i < lengths.Length; i++)
                 {
-                    lengths[i] = Math.Max(MinTabLength, (int)((long)lengths[i] * Math.Max(0, room) / total));
+                    lengths[i] = Math.Max(MIN_TAB_LENGTH, (int)((long)lengths[i] * Math.Max(0, room) / total));
                 }
             }
 
