@@ -36,7 +36,7 @@ namespace Telerik.WinControls
                 ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
 
             this.rootElement = new RootRadElement();
-            this.rootElement.SetElementTree(new ComponentElementTree(this));
+            this.rootElement.SetElementTree(new ElementTree(this));
             this.rootElement.EnsureChildElements();
             this.InitializeRootElement(this.rootElement);
             this.CreateChildItems(this.rootElement);
@@ -134,7 +134,7 @@ namespace Telerik.WinControls
             this.inLayout = true;
             try
             {
-                ComponentElementTree tree = this.rootElement.ElementTree;
+                ElementTree tree = this.rootElement.ElementTree;
                 for (int pass = 0; pass < MAX_LAYOUT_PASSES; pass++)
                 {
                     int changes = tree.BoundsChanges;

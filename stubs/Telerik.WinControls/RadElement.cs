@@ -14,11 +14,11 @@ namespace Telerik.WinControls
     /// <summary>
     /// The tree an element belongs to: gives the RadControl hosting it.
     /// </summary>
-    public class ComponentElementTree
+    public class ElementTree
     {
         private RadControl control;
 
-        internal ComponentElementTree(RadControl control)
+        internal ElementTree(RadControl control)
         {
             this.control = control;
         }
@@ -102,7 +102,7 @@ namespace Telerik.WinControls
     {
         private RadElementCollection children;
         private RadElement parent;
-        private ComponentElementTree elementTree;
+        private ElementTree elementTree;
         private Rectangle bounds;
         private ElementVisibility visibility = ElementVisibility.Visible;
         private bool autoSize = true;
@@ -160,7 +160,7 @@ namespace Telerik.WinControls
             }
         }
 
-        public ComponentElementTree ElementTree
+        public ElementTree ElementTree
         {
             get
             {
@@ -178,7 +178,7 @@ namespace Telerik.WinControls
         {
             get
             {
-                ComponentElementTree tree = this.ElementTree;
+                ElementTree tree = this.ElementTree;
                 return tree != null && tree.Control.Site != null && tree.Control.Site.DesignMode;
             }
         }
@@ -227,7 +227,7 @@ namespace Telerik.WinControls
             this.parent = newParent;
         }
 
-        internal void SetElementTree(ComponentElementTree tree)
+        internal void SetElementTree(ElementTree tree)
         {
             this.elementTree = tree;
         }
@@ -236,7 +236,7 @@ namespace Telerik.WinControls
         {
             get
             {
-                ComponentElementTree tree = this.ElementTree;
+                ElementTree tree = this.ElementTree;
                 return tree != null ? tree.Control : null;
             }
         }
@@ -662,7 +662,7 @@ namespace Telerik.WinControls
             }
 
             this.bounds = value;
-            ComponentElementTree tree = this.ElementTree;
+            ElementTree tree = this.ElementTree;
             if (tree != null)
             {
                 tree.BoundsChanges++;
