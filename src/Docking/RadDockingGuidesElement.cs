@@ -30,6 +30,16 @@ namespace Telerik.WinControls.Docking.Assistance
             this.topGuide = this.CreateGuide("DockingGuideTop");
             this.bottomGuide = this.CreateGuide("DockingGuideBottom");
             this.centerGuide = this.CreateGuide("DockingGuideCenter");
+            this.ElementTree.Control.ThemeNameChanged += new EventHandler(this.control_ThemeNameChanged);
+        }
+
+        private void control_ThemeNameChanged(object sender, EventArgs e)
+        {
+            EventHandler handler = this.ThemeChanged;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
         }
 
         private RadItem CreateGuide(string className)

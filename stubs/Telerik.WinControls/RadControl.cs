@@ -51,7 +51,12 @@ namespace Telerik.WinControls
         }
 
         /// <summary>
-        /// Recorded only: the stand-in has no themes.
+        /// Occurs when ThemeName changes.
+        /// </summary>
+        public event EventHandler ThemeNameChanged;
+
+        /// <summary>
+        /// Recorded and announced by ThemeNameChanged only: the stand-in has no themes.
         /// </summary>
         public string ThemeName
         {
@@ -61,7 +66,15 @@ namespace Telerik.WinControls
             }
             set
             {
-                this.themeName = value;
+                if (this.themeName != value)
+                {
+                    this.themeName = value;
+                    EventHandler handler = this.ThemeNameChanged;
+                    if (handler != null)
+                    {
+                        handler(this, EventArgs.Empty);
+                    }
+                }
             }
         }
 

@@ -191,6 +191,26 @@ namespace Telerik.WinControls.Docking.Tests
         }
 
         [Fact]
+        public void ChangingTheThemeReloadsTheImageOfTheShownGuides()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DockPanel output = shown.Panel("Output");
+                shown.Manager.SetDock(output, DockPosition.Bottom);
+                shown.Pump();
+
+                BeginDrag(shown, output, true);
+                MoveTo(shown, Center(ScreenBounds(Presenter(output))));
+                Image before = CenterGuide().BackgroundImage;
+                shown.Manager.ThemeName = "Desert";
+                Image after = CenterGuide().BackgroundImage;
+                Dragger(shown).CancelDrag();
+
+                Assert.NotSame(before, after);
+            }
+        }
+
+        [Fact]
         public void DroppingACaptionOnAnEdgeGuideDocksTheWholePresenterAtThatEdge()
         {
             using (ShownForm shown = new ShownForm())
