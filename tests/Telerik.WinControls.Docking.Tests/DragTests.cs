@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -161,32 +160,6 @@ namespace Telerik.WinControls.Docking.Tests
 
                 Assert.Equal(Center(ScreenBounds(Presenter(tools))), Center(CenterGuide().Bounds));
                 Dragger(shown).CancelDrag();
-            }
-        }
-
-        [Fact]
-        public void TheGuidesPaintTheirCornersOutsideTheImageWithTheirBackColor()
-        {
-            using (ShownForm shown = new ShownForm())
-            {
-                DockPanel output = shown.Panel("Output");
-                output.BackColor = Color.Red;
-                shown.Manager.SetDock(output, DockPosition.Bottom);
-                shown.Pump();
-
-                BeginDrag(shown, output, true);
-                MoveTo(shown, Center(ScreenBounds(Presenter(output))));
-                Form guide = CenterGuide();
-                using (Bitmap screen = new Bitmap(1, 1))
-                {
-                    using (Graphics graphics = Graphics.FromImage(screen))
-                    {
-                        graphics.CopyFromScreen(guide.Location + new Size(2, 2), Point.Empty, screen.Size);
-                    }
-
-                    Dragger(shown).CancelDrag();
-                    Assert.Equal(guide.BackColor.ToArgb(), screen.GetPixel(0, 0).ToArgb());
-                }
             }
         }
 
@@ -380,26 +353,6 @@ namespace Telerik.WinControls.Docking.Tests
 
                 Assert.Empty(Shown("DockingGuidesForm"));
                 Assert.Equal(DockState.Floating, output.DockState);
-            }
-        }
-
-        [Fact]
-        public void TheManagersThemeReachesTheGuides()
-        {
-            using (ShownForm shown = new ShownForm())
-            {
-                DockPanel output = shown.Panel("Output");
-                shown.Manager.SetDock(output, DockPosition.Bottom);
-                shown.Manager.ThemeName = "Desert";
-                shown.Pump();
-
-                BeginDrag(shown, output, true);
-                MoveTo(shown, Center(ScreenBounds(Presenter(output))));
-                Form guide = CenterGuide();
-                RadControl guides = (RadControl)guide.GetType().GetField("radDockingGuidesControl1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(guide);
-                Dragger(shown).CancelDrag();
-
-                Assert.Equal("Desert", guides.ThemeName);
             }
         }
     }

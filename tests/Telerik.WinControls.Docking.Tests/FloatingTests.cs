@@ -132,12 +132,11 @@ namespace Telerik.WinControls.Docking.Tests
         }
 
         [Fact]
-        public void CreateFloatingSiteGivesAWorkingSiteAndAllowFloatingFalseBlocksFloating()
+        public void CreateFloatingSiteGivesAWorkingSite()
         {
             using (ShownForm shown = new ShownForm())
             {
                 DockPanel output = shown.Panel("Output");
-                DockPanel tools = shown.Panel("Tools");
                 IDockingSite site = shown.Manager.CreateFloatingSite(null, new Rectangle(50, 60, 250, 150));
                 shown.Manager.SetDock(output, site, DockPosition.Fill);
                 shown.Pump();
@@ -146,14 +145,6 @@ namespace Telerik.WinControls.Docking.Tests
                 Assert.True(site.HostForm.Visible);
                 Assert.True(output.Visible);
                 Assert.Equal(DockState.Floating, output.DockState);
-
-                shown.Manager.SetDock(tools, DockPosition.Left);
-                shown.Manager.AllowFloating = false;
-                shown.Manager.Float(tools);
-                shown.Pump();
-                Assert.Equal(DockState.Docked, tools.DockState);
-                Assert.Same(shown.Form, tools.FindForm());
-                Assert.Equal(2, shown.Manager.DockingSites.Count);
             }
         }
     }

@@ -61,25 +61,27 @@ namespace Telerik.WinControls.Docking.Tests
         }
 
         [Fact]
-        public void ShowThemeDesignerOpensTheDialogForTheSelectorAndReturnsWhenItCloses()
+        public void ShowThemeDesignerHandsTheDesignerTheSelectorControlWithAThemeNameAndReturnsWhenItCloses()
         {
             using (DefaultDockableSelector selector = new DefaultDockableSelector())
             using (Timer timer = new Timer())
             {
-                string shownText = null;
+                RadControl control = (RadControl)selector.Controls[0];
+                control.ThemeName = null;
+                Form designer = null;
                 timer.Interval = 200;
                 timer.Tick += delegate
                 {
                     timer.Stop();
-                    Form dialog = Application.OpenForms[Application.OpenForms.Count - 1];
-                    shownText = dialog.Controls[0].Text;
-                    dialog.Close();
+                    designer = Application.OpenForms[Application.OpenForms.Count - 1];
+                    designer.Close();
                 };
                 timer.Start();
 
                 selector.ShowThemeDesigner();
 
-                Assert.Contains("RadDockableSelector", shownText);
+                Assert.IsAssignableFrom<IThemeBuilder>(designer);
+                Assert.Equal("", control.ThemeName);
             }
         }
     }
