@@ -20,7 +20,7 @@ namespace Telerik.WinControls
     /// </summary>
     public class RadControl : Control, ISupportInitialize
     {
-        private const int MaxLayoutPasses = 4;
+        private const int MAX_LAYOUT_PASSES = 4;
 
         private RootRadElement rootElement;
         private string themeName;
@@ -36,7 +36,7 @@ namespace Telerik.WinControls
                 ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
 
             this.rootElement = new RootRadElement();
-            this.rootElement.SetElementTree(new ComponentElementTree(this));
+            this.rootElement.SetElementTree(new ElementTree(this));
             this.rootElement.EnsureChildElements();
             this.InitializeRootElement(this.rootElement);
             this.CreateChildItems(this.rootElement);
@@ -51,7 +51,12 @@ namespace Telerik.WinControls
         }
 
         /// <summary>
-        /// Recorded only: the stand-in has no themes.
+        /// Occurs when ThemeName changes.
+        /// </summary>
+        public event EventHandler ThemeNameChanged;
+
+        /// <summary>
+        /// Recorded and announced by ThemeNameChanged only: the stand-in has no themes.
         /// </summary>
         public string ThemeName
         {
@@ -61,7 +66,15 @@ namespace Telerik.WinControls
             }
             set
             {
-                this.themeName = value;
+                if (this.themeName != value)
+                {
+                    this.themeName = value;
+                    EventHandler handler = this.ThemeNameChanged;
+                    if (handler != null)
+                    {
+                        handler(this, EventArgs.Empty);
+                    }
+                }
             }
         }
 
@@ -134,8 +147,8 @@ namespace Telerik.WinControls
             this.inLayout = true;
             try
             {
-                ComponentElementTree tree = this.rootElement.ElementTree;
-                for (int pass = 0; pass < MaxLayoutPasses; pass++)
+                ElementTree tree = this.rootElement.ElementTree;
+                for (int pass = 0; pass < MAX_LAYOUT_PASSES; pass++)
                 {
                     int changes = tree.BoundsChanges;
                     this.rootElement.SetBoundsCore(this.ClientRectangle);

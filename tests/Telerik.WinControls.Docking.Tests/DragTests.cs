@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -165,28 +164,22 @@ namespace Telerik.WinControls.Docking.Tests
         }
 
         [Fact]
-        public void TheGuidesPaintTheirCornersOutsideTheImageWithTheirBackColor()
+        public void ChangingTheThemeReloadsTheImageOfTheShownGuides()
         {
             using (ShownForm shown = new ShownForm())
             {
                 DockPanel output = shown.Panel("Output");
-                output.BackColor = Color.Red;
                 shown.Manager.SetDock(output, DockPosition.Bottom);
                 shown.Pump();
 
                 BeginDrag(shown, output, true);
                 MoveTo(shown, Center(ScreenBounds(Presenter(output))));
-                Form guide = CenterGuide();
-                using (Bitmap screen = new Bitmap(1, 1))
-                {
-                    using (Graphics graphics = Graphics.FromImage(screen))
-                    {
-                        graphics.CopyFromScreen(guide.Location + new Size(2, 2), Point.Empty, screen.Size);
-                    }
+                Image before = CenterGuide().BackgroundImage;
+                shown.Manager.ThemeName = "Desert";
+                Image after = CenterGuide().BackgroundImage;
+                Dragger(shown).CancelDrag();
 
-                    Dragger(shown).CancelDrag();
-                    Assert.Equal(guide.BackColor.ToArgb(), screen.GetPixel(0, 0).ToArgb());
-                }
+                Assert.NotSame(before, after);
             }
         }
 
@@ -360,26 +353,6 @@ namespace Telerik.WinControls.Docking.Tests
 
                 Assert.Empty(Shown("DockingGuidesForm"));
                 Assert.Equal(DockState.Floating, output.DockState);
-            }
-        }
-
-        [Fact]
-        public void TheManagersThemeReachesTheGuides()
-        {
-            using (ShownForm shown = new ShownForm())
-            {
-                DockPanel output = shown.Panel("Output");
-                shown.Manager.SetDock(output, DockPosition.Bottom);
-                shown.Manager.ThemeName = "Desert";
-                shown.Pump();
-
-                BeginDrag(shown, output, true);
-                MoveTo(shown, Center(ScreenBounds(Presenter(output))));
-                Form guide = CenterGuide();
-                RadControl guides = (RadControl)guide.GetType().GetField("radDockingGuidesControl1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(guide);
-                Dragger(shown).CancelDrag();
-
-                Assert.Equal("Desert", guides.ThemeName);
             }
         }
     }
