@@ -464,11 +464,16 @@ namespace Telerik.WinControls.Docking
              StringReader sr = new StringReader(xmlContent);
              XmlDockingManagerSerializer serializer = new XmlDockingManagerSerializer();
             XmlDockingManager xmlManager = serializer.Deserialize(sr) as XmlDockingManager;
-            // a layout without a site, or with a site without a tree, is not a saved layout: refused before anything is closed
-            if (xmlManager.Sites.Count == 0 || xmlManager.Sites.Exists(delegate(XmlDockSite site) { return site.Root == null; }))
-                throw new InvalidOperationException("The XML is not a saved docking layout.");
+            CheckLayout(xmlManager);
             this.LoadFromXmlCore(xmlManager);
             this.OnLayoutLoaded();
+        }
+
+        // a layout without a site, or with a site without a tree, is not a saved layout: refused before anything is closed
+        private static void CheckLayout(XmlDockingManager xmlManager)
+        {
+            if (xmlManager.Sites.Count == 0 || xmlManager.Sites.Exists(delegate(XmlDockSite site) { return site.Root == null; }))
+                throw new InvalidOperationException("The XML is not a saved docking layout.");
         }
 
         internal bool IsInitialized
@@ -1265,9 +1270,8 @@ namespace Telerik.WinControls.Docking
 		XmlDockingManagerSerializer serializer = new XmlDockingManagerSerializer();
             XmlDockingManager xmlManager = serializer.Deserialize(reader) as XmlDockingManager;
             reader.Close();
-            // as in SetTreeXml, and before the events stop
-            if (xmlManager.Sites.Count == 0 || xmlManager.Sites.Exists(delegate(XmlDockSite site) { return site.Root == null; }))
-                throw new InvalidOperationException("The XML is not a saved docking layout.");
+            // before the events stop
+            CheckLayout(xmlManager);
        	ProcessEvents = false;
 
             this.LoadFromXmlCore(xmlManager);
