@@ -209,7 +209,9 @@ namespace Telerik.WinControls.Docking
             }
             else if (e.Button == MouseButtons.Left && !IsActive && tabStripElement.SelectedTab.Bounds.Contains(new Point(e.X, e.Y)))
             {
-                (tabStripElement.SelectedTab as DockableTab).Element.Activate();
+                DockableTab tab = tabStripElement.SelectedTab as DockableTab;
+                if (tab.Element != null)
+                    tab.Element.Activate();
             }
            
         }

@@ -61,6 +61,29 @@ namespace Telerik.WinControls.Docking.Tests
         }
 
         [Fact]
+        public void AClickOnATabOfThePreviewPresentersSelectsItAndThrowsNothing()
+        {
+            using (Form form = new Form())
+            {
+                DockPresenterControl dock = (DockPresenterControl)new DockPresenterDesignTimeData().GetThemeDesignedControls(form)[0].Control;
+                DocumentPresenterControl document = (DocumentPresenterControl)new DocumentPresenterDesignTimeData().GetThemeDesignedControls(form)[0].Control;
+                document.Top = dock.Bottom;
+                form.Controls.Add(dock);
+                form.Controls.Add(document);
+                form.Show();
+                Application.DoEvents();
+
+                foreach (RadControl control in new RadControl[] { dock, document })
+                {
+                    UI.RadTabStripElement tabs = control is DockPresenterControl ? dock.DockPresenterElement.TabStripElement : document.DocumentPresenterElement.TabStripElement;
+                    ShownForm.Click(control, tabs.Items[1], MouseButtons.Left);
+                    Assert.Same(tabs.Items[1], tabs.SelectedTab);
+                }
+                Assert.True(dock.DockPresenterElement.IsActive);
+            }
+        }
+
+        [Fact]
         public void ShowThemeDesignerHandsTheDesignerTheSelectorControlWithAThemeNameAndReturnsWhenItCloses()
         {
             using (DefaultDockableSelector selector = new DefaultDockableSelector())

@@ -486,9 +486,14 @@ namespace Telerik.WinControls.Docking
 
         void TabStripElement_TabClicked(object sender, TabEventArgs args)
         {
-            if (!this.IsActive)
+            IDockable window = ((DockableTab)this.tabStripElement.SelectedTab).Element;
+            if (window == null)
             {
-                ((DockableTab)this.tabStripElement.SelectedTab).Element.Activate();
+                this.Activate();
+            }
+            else if (!this.IsActive)
+            {
+                window.Activate();
             }
         }
 
