@@ -233,6 +233,30 @@ namespace Telerik.WinControls.Docking.Tests
         }
 
         [Fact]
+        public void AfterTheLastDocumentClosedAndAWindowDockedTheAreaComesBackBesideItsNeighbourAtItsSize()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DockPanel explorer = shown.Panel("Explorer");
+                shown.Manager.SetDock(explorer, DockPosition.Left);
+                shown.Manager.SetDock(shown.Panel("Output"), DockPosition.Bottom);
+                DocumentPane alpha = Document(shown, "Alpha");
+                Rectangle explorerBounds = ((Control)explorer.DefaultPresenter).Bounds;
+                Rectangle area = Presenter(alpha).Bounds;
+                shown.Manager.CloseDocument(alpha);
+                shown.Pump();
+
+                DockPanel epsilon = shown.Panel("Epsilon");
+                shown.Manager.SetDock(epsilon, DockPosition.Right);
+                shown.Pump();
+                Rectangle beta = Presenter(Document(shown, "Beta")).Bounds;
+
+                Assert.Equal(explorerBounds, ((Control)explorer.DefaultPresenter).Bounds);
+                Assert.Equal(new Rectangle(area.X, area.Y, ((Control)epsilon.DefaultPresenter).Left - 4 - area.X, area.Height), beta);
+            }
+        }
+
+        [Fact]
         public void AToolWindowDockedToFillAmongDocumentsIsATabbedDocument()
         {
             using (ShownForm shown = new ShownForm())
