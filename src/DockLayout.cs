@@ -207,12 +207,12 @@ namespace Telerik.WinControls.Docking
 			if (sibling.IsLeaf)
 				this.ShowPresenter(sibling);
 			else
-				this.BuildLayout(sibling.Left);
+				this.BuildLayout(sibling.Left != null ? sibling.Left : sibling.Right);
 
 			if (otherSibling.IsLeaf)
 				this.ShowPresenter(otherSibling);
 			else
-				this.BuildLayout(otherSibling.Left);
+				this.BuildLayout(otherSibling.Left != null ? otherSibling.Left : otherSibling.Right);
 		}
 
 		private int GetMinSum(BinaryNode<LayoutList> node, Orientation orientation)
@@ -278,10 +278,10 @@ namespace Telerik.WinControls.Docking
 					if (leaf.Value.BuildList)
 						this.ShowPresenter(leaf);
 					else
-						this.HidePresenter(node.Parent.Left);
+						this.HidePresenter(leaf);
 				}
 				else
-					this.BuildLayout(leaf.Left);
+					this.BuildLayout(leaf.Left != null ? leaf.Left : leaf.Right);
 				return true;
 			}
 			else if (!node.Parent.Left.Value.BuildList && !node.Parent.Right.Value.BuildList)
@@ -324,7 +324,7 @@ namespace Telerik.WinControls.Docking
 				if (leaf.IsLeaf)
 					this.ShowPresenter(leaf);
 				else
-					this.BuildLayout(leaf.Left);
+					this.BuildLayout(leaf.Left != null ? leaf.Left : leaf.Right);
 
 				return true;
 			}
@@ -343,7 +343,7 @@ namespace Telerik.WinControls.Docking
 				if (leaf.IsLeaf)
 					this.ShowPresenter(leaf);
 				else
-					this.BuildLayout(leaf.Left);
+					this.BuildLayout(leaf.Left != null ? leaf.Left : leaf.Right);
 
 				return true;
 			}

@@ -242,7 +242,7 @@ namespace Telerik.WinControls.Docking
             get
             {
                 if (guid == Guid.Empty)
-                    guid = Guid.Empty;
+                    guid = Guid.NewGuid();
 
                 return guid;
             }

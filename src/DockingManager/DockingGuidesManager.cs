@@ -182,7 +182,9 @@ namespace Telerik.WinControls.Docking.Assistance
 			if ( (guidesToCreate & DockingGuidesType.HostGuides) != 0 )
 			{
 				int primaryMaximumWidth = rc1.Width - dockingGuidesFormCenter.Width;
-				int primaryMaximumHeight = rc1.Height - dockingGuidesFormCenter.Width;
+				int primaryMaximumHeight = rc1.Height - dockingGuidesFormCenter.Height;
+				int horizontalPadding = this.horizontalPadding;
+				int verticalPadding = this.verticalPadding;
 
 				while ( (horizontalPadding * horizontalGuidesCount) + (dockingGuidesFormLeft.Width * horizontalGuidesCount) > primaryMaximumWidth && horizontalPadding-- > 0 )
 				{

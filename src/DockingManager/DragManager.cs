@@ -270,7 +270,8 @@ namespace Telerik.WinControls.Docking
 		{
 			try
 			{
-				ClearDragRectangle();
+				if ( initialDragRectangle != previousDragRectangle )
+					ClearDragRectangle();
 				ClearShimFrame();
 
 				if ( DraggedInstance != null )
@@ -280,7 +281,6 @@ namespace Telerik.WinControls.Docking
 				if ( draggedInstance is Control )
 					((Control) (object) draggedInstance).Cursor = Cursors.Default;
 
-				draggedInstance = null;
 				isRealDrag = false;
 				
 				if ( outlineForm != null )
@@ -304,6 +304,7 @@ namespace Telerik.WinControls.Docking
 					if ( !control.IsDisposed && !control.Visible )
 						control.Visible = true;
 				}
+				draggedInstance = null;
 			
 				Application.RemoveMessageFilter(this);
 			}
@@ -629,8 +630,8 @@ namespace Telerik.WinControls.Docking
 				return false;
 
 			int message = msg.Msg;
-			int wParam = msg.WParam.ToInt32();
-            int lParam = msg.LParam.ToInt32();
+			int wParam = (int)msg.WParam.ToInt64();
+            int lParam = (int)msg.LParam.ToInt64();
 
 			Keys keyData = (Keys) wParam;
 

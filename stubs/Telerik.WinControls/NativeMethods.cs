@@ -43,7 +43,7 @@ namespace Telerik.WinControls
         }
 
         /// <summary>
-        /// A device context of the window (from its Graphics), valid until the next call for that window.
+        /// A device context of the window (from its Graphics), valid until ReleaseDC or the next call for that window.
         /// </summary>
         public static IntPtr GetWindowDC(HandleRef hWnd)
         {
@@ -65,6 +65,26 @@ namespace Telerik.WinControls
                 Graphics graphics = control.CreateGraphics();
                 windowGraphics[hWnd.Handle] = graphics;
                 return graphics.GetHdc();
+            }
+        }
+
+        /// <summary>
+        /// Releases a device context that GetWindowDC gave for the window: 1 when released, 0 when it was not given.
+        /// </summary>
+        public static int ReleaseDC(HandleRef hWnd, IntPtr hDC)
+        {
+            lock (windowGraphics)
+            {
+                Graphics graphics;
+                if (!windowGraphics.TryGetValue(hWnd.Handle, out graphics))
+                {
+                    return 0;
+                }
+
+                windowGraphics.Remove(hWnd.Handle);
+                graphics.ReleaseHdc(hDC);
+                graphics.Dispose();
+                return 1;
             }
         }
 

@@ -111,6 +111,8 @@ namespace Telerik.WinControls.Docking.Tests
                 }
 
                 Dragger(shown).CancelDrag();
+                // the dragged document lets the mouse go
+                Assert.False(document.Capture);
             }
         }
 

@@ -1,8 +1,10 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Microsoft.Xml.Serialization.GeneratedAssembly;
+using Telerik.WinControls.Docking.Persistence;
 using Xunit;
 
 namespace Telerik.WinControls.Docking.Tests
@@ -94,6 +96,37 @@ namespace Telerik.WinControls.Docking.Tests
                 Assert.True(loaded);
                 Assert.Equal(before, Describe(shown.Manager));
                 File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ANodeWhoseOnlyChildIsOnTheRightLaysItOut()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DockPanel left = shown.Panel("Left");
+                shown.Manager.SetDock(left, DockPosition.Left);
+                shown.Manager.SetDocument(new DocumentPane());
+                shown.Pump();
+                Rectangle before = ((Control)left.DefaultPresenter).Bounds;
+                // the left window's leaf moved into a node of its own, on that node's right
+                XmlDockingManagerSerializer serializer = new XmlDockingManagerSerializer();
+                XmlDockingManager layout = (XmlDockingManager)serializer.Deserialize(new StringReader(shown.Manager.DockLayout));
+                XmlDockNode split = layout.Sites[0].Root.Left;
+                XmlDockNode column = new XmlDockNode();
+                column.Orientation = Orientation.Vertical;
+                column.Width = split.Left.Width;
+                column.Height = split.Left.Height;
+                column.Right = split.Left;
+                split.Left = column;
+                StringWriter writer = new StringWriter();
+                serializer.Serialize(writer, layout);
+
+                shown.Manager.DockLayout = writer.ToString();
+                shown.Pump();
+                Control presenter = (Control)left.DefaultPresenter;
+                Assert.True(presenter.Visible);
+                Assert.Equal(before, presenter.Bounds);
             }
         }
 

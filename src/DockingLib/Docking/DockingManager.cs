@@ -70,6 +70,7 @@ namespace Telerik.WinControls.Docking
         private bool tdiCloseButtonVisible = true;
         private bool tdiContainerVisible = false;
         private double dragDockOpacity = 0.5d;
+        private Form parentForm;
 
         static DockingManager()
         {
@@ -500,11 +501,12 @@ namespace Telerik.WinControls.Docking
 
         protected override void OnParentChanged(EventArgs e)
         {
-            if (ParentForm != null)
+            if (this.parentForm != null)
             {
-                ParentForm.FormClosed -= new FormClosedEventHandler(this.ParentFormClosed);
+                this.parentForm.FormClosed -= new FormClosedEventHandler(this.ParentFormClosed);
             }
             base.OnParentChanged(e);
+            this.parentForm = ParentForm;
             if (ParentForm != null)
             {
                 ParentForm.FormClosed += new FormClosedEventHandler(this.ParentFormClosed);
@@ -1268,8 +1270,15 @@ namespace Telerik.WinControls.Docking
             reader.XmlResolver = null;
 		
 		XmlDockingManagerSerializer serializer = new XmlDockingManagerSerializer();
-            XmlDockingManager xmlManager = serializer.Deserialize(reader) as XmlDockingManager;
-            reader.Close();
+            XmlDockingManager xmlManager;
+            try
+            {
+                xmlManager = serializer.Deserialize(reader) as XmlDockingManager;
+            }
+            finally
+            {
+                reader.Close();
+            }
             // before the events stop
             CheckLayout(xmlManager);
        	ProcessEvents = false;

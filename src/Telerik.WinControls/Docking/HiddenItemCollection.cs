@@ -115,14 +115,16 @@ namespace Telerik.WinControls.Docking
         public bool Remove(T item)
         {
             bool res = items.Remove(item);
-            this.OnLayoutListChanged(new LayoutListEventArgs(LayoutListChangeType.Remove, new object[] { item }));
+            if (res)
+                this.OnLayoutListChanged(new LayoutListEventArgs(LayoutListChangeType.Remove, new object[] { item }));
             return res;
         }
 
         bool ICollection<T>.Remove(T item)
         {
             bool res = items.Remove(item);
-            this.OnLayoutListChanged(new LayoutListEventArgs(LayoutListChangeType.Remove, new object[] { item }));
+            if (res)
+                this.OnLayoutListChanged(new LayoutListEventArgs(LayoutListChangeType.Remove, new object[] { item }));
             return res;
         }
 
@@ -160,11 +162,11 @@ namespace Telerik.WinControls.Docking
             }
             else
             {
-                this.OnLayoutListChanged(new LayoutListEventArgs(LayoutListChangeType.AddRange, new object[] { collection }));
                 foreach (T item in collection)
                 {
                     this.Add(item);
                 }
+                this.OnLayoutListChanged(new LayoutListEventArgs(LayoutListChangeType.AddRange, new object[] { collection }));
             }
         }
 		

@@ -250,6 +250,10 @@ namespace Telerik.WinControls.Docking.Assistance
 
 			if (bitmap != null)
 			{
+				if (this.image != null)
+				{
+					this.image.Dispose();
+				}
 				this.image = bitmap;
 
 				//create the region
@@ -279,7 +283,9 @@ namespace Telerik.WinControls.Docking.Assistance
 					image = System.Drawing.Image.FromStream(stream) as Bitmap;
 				}
 
-				return new Bitmap(image);
+				Bitmap copy = new Bitmap(image);
+				image.Dispose();
+				return copy;
 			}
 			catch (Exception exception)
 			{
@@ -378,6 +384,7 @@ namespace Telerik.WinControls.Docking.Assistance
                     if (this.image != null)
                          graphics.DrawImage(this.image, new Rectangle(Point.Empty, this.BackgroundImage.Size));
                 }
+                UnsafeNativeMethods.ReleaseDC(new HandleRef(this, this.Handle), hdc);
             }
             else
             {
