@@ -33,6 +33,8 @@ namespace Telerik.WinControls.Docking
 
 		protected IDraggable draggedInstance = null;
 
+		private Cursor dragCursor = null;
+
 		private bool filterMode = false;
 
 		public DragManager()
@@ -304,6 +306,11 @@ namespace Telerik.WinControls.Docking
 					if ( !control.IsDisposed && !control.Visible )
 						control.Visible = true;
 				}
+				if ( dragCursor != null )
+				{
+					dragCursor.Dispose();
+					dragCursor = null;
+				}
 				draggedInstance = null;
 			
 				Application.RemoveMessageFilter(this);
@@ -527,6 +534,7 @@ namespace Telerik.WinControls.Docking
 
 					Cursor cr = new Cursor(new System.IO.MemoryStream(Resource.DocumentValid));
 					instance.Cursor = cr;
+					dragCursor = cr;
 
 				}
 
