@@ -33,6 +33,8 @@ namespace Telerik.WinControls.Docking
 
 		protected IDraggable draggedInstance = null;
 
+		private Cursor dragCursor = null;
+
 		private bool filterMode = false;
 
 		public DragManager()
@@ -270,7 +272,8 @@ namespace Telerik.WinControls.Docking
 		{
 			try
 			{
-				ClearDragRectangle();
+				if ( initialDragRectangle != previousDragRectangle )
+					ClearDragRectangle();
 				ClearShimFrame();
 
 				if ( DraggedInstance != null )
@@ -280,7 +283,6 @@ namespace Telerik.WinControls.Docking
 				if ( draggedInstance is Control )
 					((Control) (object) draggedInstance).Cursor = Cursors.Default;
 
-				draggedInstance = null;
 				isRealDrag = false;
 				
 				if ( outlineForm != null )
@@ -304,6 +306,12 @@ namespace Telerik.WinControls.Docking
 					if ( !control.IsDisposed && !control.Visible )
 						control.Visible = true;
 				}
+				if ( dragCursor != null )
+				{
+					dragCursor.Dispose();
+					dragCursor = null;
+				}
+				draggedInstance = null;
 			
 				Application.RemoveMessageFilter(this);
 			}
@@ -526,6 +534,7 @@ namespace Telerik.WinControls.Docking
 
 					Cursor cr = new Cursor(new System.IO.MemoryStream(Resource.DocumentValid));
 					instance.Cursor = cr;
+					dragCursor = cr;
 
 				}
 
@@ -629,8 +638,8 @@ namespace Telerik.WinControls.Docking
 				return false;
 
 			int message = msg.Msg;
-			int wParam = msg.WParam.ToInt32();
-            int lParam = msg.LParam.ToInt32();
+			int wParam = (int)msg.WParam.ToInt64();
+            int lParam = (int)msg.LParam.ToInt64();
 
 			Keys keyData = (Keys) wParam;
 
