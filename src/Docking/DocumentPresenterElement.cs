@@ -112,8 +112,8 @@ namespace Telerik.WinControls.Docking
         {
             if (IsActive) 
             {
-                IDockable anyActiveElement = list.Count > 0 ? list[0] : null;
-                IDockable active = list.ActiveElement != null ? list.ActiveElement : anyActiveElement;
+                IDockable anyActiveElement = list != null && list.Count > 0 ? list[0] : null;
+                IDockable active = list != null && list.ActiveElement != null ? list.ActiveElement : anyActiveElement;
 
                 RaiseDeactivated(active, new EventArgs());
 

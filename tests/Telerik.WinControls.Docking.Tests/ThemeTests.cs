@@ -80,6 +80,11 @@ namespace Telerik.WinControls.Docking.Tests
                     Assert.Same(tabs.Items[1], tabs.SelectedTab);
                 }
                 Assert.True(dock.DockPresenterElement.IsActive);
+
+                dock.Deactivate();
+                document.Activate();
+                document.Deactivate();
+                Assert.False(dock.IsActive || document.IsActive);
             }
         }
 

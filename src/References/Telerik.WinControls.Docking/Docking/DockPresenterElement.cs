@@ -662,8 +662,8 @@ namespace Telerik.WinControls.Docking
             {                
                 this.CaptionElement.Deactivate();
 
-                IDockable dumyDockable = list.Count > 0 ? list[0] : null;
-                IDockable activeDockable = list.ActiveElement != null ? list.ActiveElement : dumyDockable;                
+                IDockable dumyDockable = list != null && list.Count > 0 ? list[0] : null;
+                IDockable activeDockable = list != null && list.ActiveElement != null ? list.ActiveElement : dumyDockable;                
                 RaiseDeactivated(activeDockable, EventArgs.Empty);
                 isActive = false;
             }
