@@ -469,6 +469,9 @@ namespace Telerik.WinControls.Docking.Tests
                 Popup(panel).Close();
                 Assert.Equal(DockState.Hidden, panel.DockState);
                 Assert.Contains(DockState.Hidden, changed);
+
+                ((IDisposable)panel.DockContextMenu).Dispose();
+                Assert.True(panel.DockContextMenu.IsDisposed);
             }
         }
     }

@@ -502,6 +502,7 @@ namespace Telerik.WinControls.Docking
                 }
             }
             if (this.dockable != null
+                && sender is DockMenuItem
                 && (sender as DockMenuItem).DockState != DockState.Default)
             {
                 DockingChangedEventArgs oldArgs = new DockingChangedEventArgs(
@@ -528,6 +529,7 @@ namespace Telerik.WinControls.Docking
                 dockManager.LocalizationSettings.PropertyChanged -=
                     new PropertyChangedEventHandler(LocalizationSettings_PropertyChanged);
             }
+            base.Dispose();
         }
         #endregion
     }
