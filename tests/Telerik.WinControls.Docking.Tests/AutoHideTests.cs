@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -59,6 +60,11 @@ namespace Telerik.WinControls.Docking.Tests
                 Assert.True(strip.Visible);
                 Assert.Equal(new[] { "Output", "Props" }, new[] { strip.Items[0].Text, strip.Items[1].Text });
                 Assert.False(Strip(shown.Manager, DockStyle.Left).Visible);
+
+                AutoHideTabGroup group = new AutoHideTabGroup();
+                group.Tabs.Add(new AutoHideTab(output));
+                strip.TabGroups[0] = group;
+                Assert.Equal(new[] { "Output" }, strip.Items.Cast<RadItem>().Select(item => item.Text));
             }
         }
 

@@ -74,8 +74,11 @@ namespace Telerik.WinControls.Docking
         {
             while (items.Count > 0)
             {
+                AutoHideTab tab = items[0];
                 RemoveTabStripItem(items[0]);
                 items.RemoveAt(0);
+                if (ItemRemoved != null)
+                    ItemRemoved(this, new AutoHideTabEventArgs(tab));
             }
         }
 
@@ -108,6 +111,8 @@ namespace Telerik.WinControls.Docking
         bool ICollection<AutoHideTab>.Remove(AutoHideTab item)
         {
             bool result = items.Remove(item);
+            if (result)
+                RemoveTabStripItem(item);
             if (result && ItemRemoved != null)
                     ItemRemoved(this, new AutoHideTabEventArgs(item));
             return result;

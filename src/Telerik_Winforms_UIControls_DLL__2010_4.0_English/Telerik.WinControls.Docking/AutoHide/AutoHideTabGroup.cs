@@ -125,7 +125,14 @@ namespace Telerik.WinControls.Docking
             }
             set
             {
+                AutoHideTabGroup item = items[index];
+                this.RemoveTabStripItem(item);
                 items[index] = value;
+                this.AddTabStripItem(value);
+                if (GroupRemoved != null)
+                    GroupRemoved(this, new AutoHideTabGroupEventArgs(item));
+                if (GroupAdded != null)
+                    GroupAdded(this, new AutoHideTabGroupEventArgs(value));
             }
         }
 
@@ -145,8 +152,11 @@ namespace Telerik.WinControls.Docking
         {
             while (items.Count > 0)
             {
+                AutoHideTabGroup item = items[0];
                 this.RemoveTabStripItem(items[0]);
                 items.RemoveAt(0);
+                if (GroupRemoved != null)
+                    GroupRemoved(this, new AutoHideTabGroupEventArgs(item));
             }
         }
 
