@@ -1,6 +1,8 @@
+using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -146,6 +148,51 @@ namespace Telerik.WinControls.Docking.Tests
                 ShownForm.Mouse(panel, "OnMouseDown", grip, MouseButtons.Left);
                 ShownForm.Mouse(panel, "OnMouseUp", grip, MouseButtons.Left);
                 Assert.Equal(size, panel.Size);
+            }
+        }
+
+        [Fact]
+        public void DraggingTheEdgeOfAPanelOnTheRightStopsAtItsMinSize()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                shown.Form.Width = 620;
+                DockPanel props = shown.Panel("Props");
+                props.MinSize = 100;
+                shown.Manager.SetDock(props, DockPosition.Right);
+                shown.Manager.Hide(props, true);
+                shown.Pump();
+                AutoHidePanel panel = shown.Manager.AutoHidePanel;
+                Hover(Strip(shown.Manager, DockStyle.Right), new Point(10, 25));
+                int width = panel.Width;
+
+                Point grip = new Point(2, 100);
+                Cursor.Position = panel.PointToScreen(grip);
+                ShownForm.Mouse(panel, "OnMouseDown", grip, MouseButtons.Left);
+                Cursor.Position = panel.PointToScreen(new Point(width - 50, 100));
+                ShownForm.Mouse(panel, "OnMouseMove", new Point(width - 50, 100), MouseButtons.Left);
+                ShownForm.Mouse(panel, "OnMouseUp", new Point(width - 50, 100), MouseButtons.Left);
+                Assert.Equal(width, panel.Width);
+            }
+        }
+
+        [Fact]
+        public void APressOnTheContentOfTheSlidOutPanelActivatesIt()
+        {
+            using (ShownForm shown = new ShownForm())
+            {
+                DockPanel explorer = shown.Panel("Explorer");
+                shown.Manager.SetDock(explorer, DockPosition.Left);
+                shown.Manager.Hide(explorer, true);
+                shown.Pump();
+                AutoHidePanel panel = shown.Manager.AutoHidePanel;
+                Hover(Strip(shown.Manager, DockStyle.Left), new Point(10, 25));
+
+                // on a press Windows sends the panel WM_MOUSEACTIVATE (Mono does not)
+                Cursor.Position = panel.PointToScreen(new Point(panel.Width - 10, 100));
+                Message press = Message.Create(panel.Handle, 0x0021, IntPtr.Zero, IntPtr.Zero);
+                typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(panel, new object[] { press });
+                Assert.True(panel.Presenter.IsActive);
             }
         }
 

@@ -264,7 +264,8 @@ namespace Telerik.WinControls.Docking
                     }
 
                     int minSize = (Dock == DockStyle.Left || Dock == DockStyle.Right) ? this.Tab.Content.Size.Width : this.Tab.Content.Size.Height;
-                    if (beginSplitterDistance - newSplitterDistance > 0 && this.Tab.Content is DockWindow && ((DockWindow)this.Tab.Content).MinSize > minSize - (beginSplitterDistance - newSplitterDistance))
+                    int shrink = (Dock == DockStyle.Left || Dock == DockStyle.Top) ? beginSplitterDistance - newSplitterDistance : newSplitterDistance - beginSplitterDistance;
+                    if (shrink > 0 && this.Tab.Content is DockWindow && ((DockWindow)this.Tab.Content).MinSize > minSize - shrink)
                     {
                         newSplitterDistance = splitterDistance;
                     }
@@ -308,6 +309,8 @@ namespace Telerik.WinControls.Docking
             if (dockManager.FixedSplitters)
                 return;
             Cursor = Cursors.Arrow;
+            if (!resizing)
+                return;
             resizing = false;
             DrawSplitBar();
             UpdateBoundsFromSplitter();
@@ -336,7 +339,7 @@ namespace Telerik.WinControls.Docking
             }
             else if (m.Msg == (int)WM_MOUSEACTIVATE && this.Tab != null)
             {                
-                if (this.Tab.Content.Bounds.Contains(Parent.PointToClient(Control.MousePosition)) == true)
+                if (this.Tab.Content.Bounds.Contains(this.PointToClient(Control.MousePosition)) == true)
                 {
                     Active = true;
                     if (Activate != null) Activate(this, new EventArgs());
