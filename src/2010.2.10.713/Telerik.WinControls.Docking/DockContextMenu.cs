@@ -288,7 +288,7 @@ namespace Telerik.WinControls.Docking
                     break;
             }
 
-            this.menus["AutoHide"].Enabled = this.dockable.DockingSite == null || 
+            this.menus["AutoHide"].Enabled &= this.dockable.DockingSite == null || 
                 !(this.dockable.DockingSite.DockingSiteType == DockingSiteType.FloatingContainerSite);
         }
 
