@@ -155,7 +155,7 @@ namespace Telerik.WinControls.Docking
                 {
                     if (list.ActiveElement != null && list.ActiveElement.DockingSite != null)
                     {
-                        Control c = list.ActiveElement as DockSite;
+                        Control c = list.ActiveElement.DockingSite as DockSite;
                         if (c != null && (c.IsDisposed || c.Disposing))
                         {
                             return;
@@ -494,7 +494,7 @@ namespace Telerik.WinControls.Docking
             this.Children.Add(background);
 
             border = new BorderPrimitive();
-            background.AutoSizeMode = Telerik.WinControls.RadAutoSizeMode.FitToAvailableSize;
+            border.AutoSizeMode = Telerik.WinControls.RadAutoSizeMode.FitToAvailableSize;
             border.Class = "DockPresenterElementBorder";
 
             this.Children.Add(border);
@@ -650,6 +650,12 @@ namespace Telerik.WinControls.Docking
         {
             if (this.list != list)
             {
+                if (this.list != null)
+                {
+                    this.list.LayoutListChanged -= new LayoutListEventHandler(list_LayoutListChanged);
+                    this.list.ActiveElementChanged -= new LayoutListEventHandler(list_ActiveElementChanged);
+                    this.list.PropertyChanged -= new PropertyChangedEventHandler(list_PropertyChanged);
+                }
                 this.list = list;
                 this.list.LayoutListChanged += new LayoutListEventHandler(list_LayoutListChanged);
                 this.list.ActiveElementChanged += new LayoutListEventHandler(list_ActiveElementChanged);
@@ -665,7 +671,8 @@ namespace Telerik.WinControls.Docking
                     else
                     {
                         TabStripElement.Items[i].Visibility = Telerik.WinControls.ElementVisibility.Visible;
-                        this.list.ActiveElement =   ((DockableTab)TabStripElement.Items[i]).Element ;
+                        if (this.list.ActiveElement == null || this.list.ActiveElement.DockState != DockState.Docked)
+                            this.list.ActiveElement =   ((DockableTab)TabStripElement.Items[i]).Element ;
                     }
                 }
 

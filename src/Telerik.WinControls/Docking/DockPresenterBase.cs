@@ -71,7 +71,7 @@ namespace Telerik.WinControls.Docking.LayoutPresenters
 
             //Instantiates the border of the presenter
             border = new BorderPrimitive();
-            background.AutoSizeMode = RadAutoSizeMode.WrapAroundChildren;
+            border.AutoSizeMode = RadAutoSizeMode.WrapAroundChildren;
             border.Class = "DockPresenterElementBorder";
             this.Children.Add(border);
 

@@ -85,7 +85,7 @@ namespace Telerik.WinControls.Docking
 
 
             border = new BorderPrimitive();
-            background.AutoSizeMode = RadAutoSizeMode.FitToAvailableSize;
+            border.AutoSizeMode = RadAutoSizeMode.FitToAvailableSize;
             border.Class = "DockPresenterElementBorder";
             this.Children.Add(border);
 
@@ -336,6 +336,13 @@ namespace Telerik.WinControls.Docking
         {
             if (this.list != list)
             {
+                if (this.list != null)
+                {
+                    this.list.LayoutListChanged -= new LayoutListEventHandler(list_LayoutListChanged);
+                    this.list.ActiveElementChanged -= new LayoutListEventHandler(list_ActiveElementChanged);
+                    this.list.PropertyChanged -= new PropertyChangedEventHandler(list_PropertyChanged);
+                }
+
                 this.list = list;
                 this.list.LayoutListChanged += new LayoutListEventHandler(list_LayoutListChanged);
                 this.list.ActiveElementChanged += new LayoutListEventHandler(list_ActiveElementChanged);
@@ -353,7 +360,10 @@ namespace Telerik.WinControls.Docking
                     else
                     {             
                         ((RadElement)this.TabStripElement.Items[i]).Visibility = ElementVisibility.Visible;                        
-                        this.list.ActiveElement = ((DockableTab)this.TabStripElement.Items[i]).Element;
+                        if (this.list.ActiveElement == null || (this.list.ActiveElement.DockState != DockState.Docked && this.list.ActiveElement.DockState != DockState.Floating))
+                        {
+                            this.list.ActiveElement = ((DockableTab)this.TabStripElement.Items[i]).Element;
+                        }
                     }
                 }
 
