@@ -192,7 +192,7 @@ namespace Telerik.WinControls.Docking
                     (tab.Element as DockWindow).DockContextMenu.TdiContextMenuMode  = TdiContextMenuMode.TabContext;
                     (tab.Element as DockWindow).DockContextMenu.Show(Control.MousePosition);
                 }
-                else
+                else if (tab.Element != null)
                 {
                     DockContextMenu menu = new DockContextMenu (tab.Element );
                     menu.TdiContextMenuMode = TdiContextMenuMode.TabContext ;

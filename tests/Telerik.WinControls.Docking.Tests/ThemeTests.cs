@@ -80,6 +80,7 @@ namespace Telerik.WinControls.Docking.Tests
                     Assert.Same(tabs.Items[1], tabs.SelectedTab);
                 }
                 Assert.True(dock.DockPresenterElement.IsActive);
+                ShownForm.Click(document, document.DocumentPresenterElement.TabStripElement.Items[1], MouseButtons.Right);
 
                 dock.Deactivate();
                 document.Activate();
