@@ -112,8 +112,8 @@ namespace Telerik.WinControls.Docking
         {
             if (IsActive) 
             {
-                IDockable anyActiveElement = list.Count > 0 ? list[0] : null;
-                IDockable active = list.ActiveElement != null ? list.ActiveElement : anyActiveElement;
+                IDockable anyActiveElement = list != null && list.Count > 0 ? list[0] : null;
+                IDockable active = list != null && list.ActiveElement != null ? list.ActiveElement : anyActiveElement;
 
                 RaiseDeactivated(active, new EventArgs());
 
@@ -155,7 +155,7 @@ namespace Telerik.WinControls.Docking
                 {
                     if (list.ActiveElement != null && list.ActiveElement.DockingSite != null)
                     {
-                        Control c = list.ActiveElement as DockSite;
+                        Control c = list.ActiveElement.DockingSite as DockSite;
                         if (c != null && (c.IsDisposed || c.Disposing))
                         {
                             return;
@@ -192,7 +192,7 @@ namespace Telerik.WinControls.Docking
                     (tab.Element as DockWindow).DockContextMenu.TdiContextMenuMode  = TdiContextMenuMode.TabContext;
                     (tab.Element as DockWindow).DockContextMenu.Show(Control.MousePosition);
                 }
-                else
+                else if (tab.Element != null)
                 {
                     DockContextMenu menu = new DockContextMenu (tab.Element );
                     menu.TdiContextMenuMode = TdiContextMenuMode.TabContext ;
@@ -494,7 +494,7 @@ namespace Telerik.WinControls.Docking
             this.Children.Add(background);
 
             border = new BorderPrimitive();
-            background.AutoSizeMode = Telerik.WinControls.RadAutoSizeMode.FitToAvailableSize;
+            border.AutoSizeMode = Telerik.WinControls.RadAutoSizeMode.FitToAvailableSize;
             border.Class = "DockPresenterElementBorder";
 
             this.Children.Add(border);
@@ -650,6 +650,12 @@ namespace Telerik.WinControls.Docking
         {
             if (this.list != list)
             {
+                if (this.list != null)
+                {
+                    this.list.LayoutListChanged -= new LayoutListEventHandler(list_LayoutListChanged);
+                    this.list.ActiveElementChanged -= new LayoutListEventHandler(list_ActiveElementChanged);
+                    this.list.PropertyChanged -= new PropertyChangedEventHandler(list_PropertyChanged);
+                }
                 this.list = list;
                 this.list.LayoutListChanged += new LayoutListEventHandler(list_LayoutListChanged);
                 this.list.ActiveElementChanged += new LayoutListEventHandler(list_ActiveElementChanged);
@@ -665,7 +671,8 @@ namespace Telerik.WinControls.Docking
                     else
                     {
                         TabStripElement.Items[i].Visibility = Telerik.WinControls.ElementVisibility.Visible;
-                        this.list.ActiveElement =   ((DockableTab)TabStripElement.Items[i]).Element ;
+                        if (this.list.ActiveElement == null || this.list.ActiveElement.DockState != DockState.Docked)
+                            this.list.ActiveElement =   ((DockableTab)TabStripElement.Items[i]).Element ;
                     }
                 }
 

@@ -80,6 +80,12 @@ namespace Telerik.WinControls.Docking.Tests
                     Assert.Same(tabs.Items[1], tabs.SelectedTab);
                 }
                 Assert.True(dock.DockPresenterElement.IsActive);
+                ShownForm.Click(document, document.DocumentPresenterElement.TabStripElement.Items[1], MouseButtons.Right);
+
+                dock.Deactivate();
+                document.Activate();
+                document.Deactivate();
+                Assert.False(dock.IsActive || document.IsActive);
             }
         }
 
