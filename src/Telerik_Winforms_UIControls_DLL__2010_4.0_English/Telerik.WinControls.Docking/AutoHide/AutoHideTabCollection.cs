@@ -74,11 +74,7 @@ namespace Telerik.WinControls.Docking
         {
             while (items.Count > 0)
             {
-                AutoHideTab tab = items[0];
-                RemoveTabStripItem(items[0]);
-                items.RemoveAt(0);
-                if (ItemRemoved != null)
-                    ItemRemoved(this, new AutoHideTabEventArgs(tab));
+                RemoveAt(0);
             }
         }
 

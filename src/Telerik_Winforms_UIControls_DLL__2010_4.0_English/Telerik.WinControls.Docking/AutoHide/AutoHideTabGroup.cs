@@ -152,11 +152,7 @@ namespace Telerik.WinControls.Docking
         {
             while (items.Count > 0)
             {
-                AutoHideTabGroup item = items[0];
-                this.RemoveTabStripItem(items[0]);
-                items.RemoveAt(0);
-                if (GroupRemoved != null)
-                    GroupRemoved(this, new AutoHideTabGroupEventArgs(item));
+                this.RemoveAt(0);
             }
         }
 
