@@ -8,7 +8,7 @@ namespace Telerik.WinControls.Docking
 {
     public abstract class DockWindow : Panel, IDockable, ISupportDockingInternal, IToolWindowLayoutController, ILayoutController, ISupportInitialize, IDraggable
     {
-        private const int DEFAULT_WIDHT = 100;
+        private const int DEFAULT_WIDTH = 100;
         private const int DEFAULT_HEIGHT = 200;
         private const int WM_PARENTNOTIFY = 0x0210;
 
@@ -69,7 +69,7 @@ namespace Telerik.WinControls.Docking
         {
             this.SetStyle(ControlStyles.UserPaint | ControlStyles.SupportsTransparentBackColor | ControlStyles.AllPaintingInWmPaint |
                 ControlStyles.OptimizedDoubleBuffer, true);
-            this.dockSize = new Size(DEFAULT_WIDHT, DEFAULT_HEIGHT);
+            this.dockSize = new Size(DEFAULT_WIDTH, DEFAULT_HEIGHT);
 
             this.floatSize = new Size(150, 300);
             this.dockContextMenu = new DockContextMenu(this);
