@@ -1343,14 +1343,14 @@ namespace Telerik.WinControls.Docking
             {
                 themeName = value;
                 // applies ThemeName to each Control inside of each DockSite
-                for (int dockSite = 0; dockSite < DockingSites.Count; dockSite++)
+                for (int i = 0; i < DockingSites.Count; i++)
                 {
-                    DockSite site = DockingSites[dockSite] as DockSite;
+                    DockSite site = DockingSites[i] as DockSite;
                     if (site != null)
                     {
-                        for (int control = 0; control < site.Controls.Count; control++)
+                        for (int j = 0; j < site.Controls.Count; j++)
                         {
-                            RadControl ctrl = site.Controls[control] as RadControl;
+                            RadControl ctrl = site.Controls[j] as RadControl;
                             if (ctrl != null)
                             {
                                 ctrl.ThemeName = themeName;
