@@ -281,32 +281,32 @@ namespace Telerik.WinControls.Docking
             if ((element != null) && (element.Count > 0))
             {
                 AutoHideTabGroup group = new AutoHideTabGroup();
-                AutoHideTabGroupCollection supports = null;
+                AutoHideTabGroupCollection sideGroups = null;
                 switch (element[0].DockPosition)
                 {
                     case DockPosition.Left:
-                        supports = this["Left"];
+                        sideGroups = this["Left"];
                         break;
                     case DockPosition.Right:
-                        supports = this["Right"];
+                        sideGroups = this["Right"];
                         break;
                     case DockPosition.Top:
-                        supports = this["Top"];
+                        sideGroups = this["Top"];
                         break;
                     case DockPosition.Bottom:
-                        supports = this["Bottom"];
+                        sideGroups = this["Bottom"];
                         break;
                     default:
-                        supports = this["Left"];
+                        sideGroups = this["Left"];
                         break;
                 }
-                group.TabStrip = supports.TabStrip;
+                group.TabStrip = sideGroups.TabStrip;
                 for (int i = 0; i < element.Count; i++)
                 {
                     element[i].DockState = DockState.AutoHide;
                     group.Tabs.Add(new AutoHideTab((Control)element[i]));
                 }
-                supports.Add(group);
+                sideGroups.Add(group);
                 this.DockingSite.Focus();
             }
         }
