@@ -222,40 +222,40 @@ namespace Telerik.WinControls.Docking
 
 		private bool ResizeFromAffected(BinaryNode<LayoutList> leadNode, BinaryNode<LayoutList> followNode, Orientation orientation)
 		{
-			BinaryNode<LayoutList> last = null;
-			BinaryNode<LayoutList> first = null;
+			BinaryNode<LayoutList> affected = null;
+			BinaryNode<LayoutList> other = null;
 
 			if (leadNode.Value.Contains(this.args.AffectedControl as IDockable))
 			{
-				last = leadNode;
-				first = followNode;
+				affected = leadNode;
+				other = followNode;
 			}
 			else if (followNode.Value.Contains(this.args.AffectedControl as IDockable))
 			{
-				last = followNode;
-				first = leadNode;
+				affected = followNode;
+				other = leadNode;
 			}
 
-			if (last != null && last.Value.LayoutPresenter != null && !this.args.AffectedControl.Size.IsEmpty)
+			if (affected != null && affected.Value.LayoutPresenter != null && !this.args.AffectedControl.Size.IsEmpty)
 			{
 				if (orientation == Orientation.Horizontal)
 				{
-					if (last.Value.PreferredDockSize.Width + this.GetMinSum(first, orientation) + this.splitterWidth <= last.Parent.Value.PreferredDockSize.Width)
-						first.Value.PreferredDockSize = new Size(last.Parent.Value.PreferredDockSize.Width - (last.Value.PreferredDockSize.Width + this.splitterWidth), first.Value.PreferredDockSize.Height);
+					if (affected.Value.PreferredDockSize.Width + this.GetMinSum(other, orientation) + this.splitterWidth <= affected.Parent.Value.PreferredDockSize.Width)
+						other.Value.PreferredDockSize = new Size(affected.Parent.Value.PreferredDockSize.Width - (affected.Value.PreferredDockSize.Width + this.splitterWidth), other.Value.PreferredDockSize.Height);
 					else
 					{
-						first.Value.PreferredDockSize = new Size(this.GetMinSum(first, orientation), first.Value.PreferredDockSize.Height);
-						last.Value.PreferredDockSize = new Size(last.Parent.Value.PreferredDockSize.Width - (first.Value.PreferredDockSize.Width + this.splitterWidth), last.Value.PreferredDockSize.Height);
+						other.Value.PreferredDockSize = new Size(this.GetMinSum(other, orientation), other.Value.PreferredDockSize.Height);
+						affected.Value.PreferredDockSize = new Size(affected.Parent.Value.PreferredDockSize.Width - (other.Value.PreferredDockSize.Width + this.splitterWidth), affected.Value.PreferredDockSize.Height);
 					}
 				}
 				else
 				{
-					if (last.Value.PreferredDockSize.Height + this.GetMinSum(first, orientation) + this.splitterWidth <= last.Parent.Value.PreferredDockSize.Height)
-						first.Value.PreferredDockSize = new Size(first.Value.PreferredDockSize.Width, last.Parent.Value.PreferredDockSize.Height - (last.Value.PreferredDockSize.Height + this.splitterWidth));
+					if (affected.Value.PreferredDockSize.Height + this.GetMinSum(other, orientation) + this.splitterWidth <= affected.Parent.Value.PreferredDockSize.Height)
+						other.Value.PreferredDockSize = new Size(other.Value.PreferredDockSize.Width, affected.Parent.Value.PreferredDockSize.Height - (affected.Value.PreferredDockSize.Height + this.splitterWidth));
 					else
 					{
-						first.Value.PreferredDockSize = new Size(first.Value.PreferredDockSize.Width, this.GetMinSum(first, orientation));
-						last.Value.PreferredDockSize = new Size(last.Value.PreferredDockSize.Width, last.Parent.Value.PreferredDockSize.Height - (first.Value.PreferredDockSize.Height + this.splitterWidth));
+						other.Value.PreferredDockSize = new Size(other.Value.PreferredDockSize.Width, this.GetMinSum(other, orientation));
+						affected.Value.PreferredDockSize = new Size(affected.Value.PreferredDockSize.Width, affected.Parent.Value.PreferredDockSize.Height - (other.Value.PreferredDockSize.Height + this.splitterWidth));
 					}
 				}
 
