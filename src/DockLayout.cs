@@ -479,8 +479,8 @@ namespace Telerik.WinControls.Docking
 			if (length == current)
 				return;
 
-			double first = ((double)left / (double)current) * 100.0d;
-			left = (int)((length * first) / 100.0d);
+			double leftPercent = ((double)left / (double)current) * 100.0d;
+			left = (int)((length * leftPercent) / 100.0d);
 
 			right = length - left;
 		}
