@@ -30,21 +30,21 @@ namespace Telerik.WinControls.Docking
 		/// <returns></returns>
 		public override ControlStyleBuilderInfoList GetThemeDesignedControls(Control previewSurface)
 		{
-			DockPresenterControl dockPresenterCedByDefault1 = new DockPresenterControl();
-			dockPresenterCedByDefault1.Bounds = new Rectangle(Point.Empty, dockPresenterCedByDefault1.Size);
-			dockPresenterCedByDefault1.DockPresenterElement.CaptionElement.Text = "Presenter Preview";
-			dockPresenterCedByDefault1.DockPresenterElement.TabStripElement.Items.Add(new DockableTab(null, "DockTab1", false));
-			dockPresenterCedByDefault1.DockPresenterElement.TabStripElement.Items.Add(new DockableTab(null, "DockTab2", false));
-			dockPresenterCedByDefault1.DockPresenterElement.TabStripElement.Items.Add(new DockableTab(null, "DockTab3", false));
+			DockPresenterControl presenter = new DockPresenterControl();
+			presenter.Bounds = new Rectangle(Point.Empty, presenter.Size);
+			presenter.DockPresenterElement.CaptionElement.Text = "Presenter Preview";
+			presenter.DockPresenterElement.TabStripElement.Items.Add(new DockableTab(null, "DockTab1", false));
+			presenter.DockPresenterElement.TabStripElement.Items.Add(new DockableTab(null, "DockTab2", false));
+			presenter.DockPresenterElement.TabStripElement.Items.Add(new DockableTab(null, "DockTab3", false));
 
-			DockPresenterControl dockPresenterCedbyDefault2 = new DockPresenterControl();
-			dockPresenterCedbyDefault2.Bounds = new Rectangle(Point.Empty, dockPresenterCedbyDefault2.Size);
-			dockPresenterCedbyDefault2.DockPresenterElement.CaptionElement.Text = "Presenter Preview";
-			dockPresenterCedbyDefault2.DockPresenterElement.TabStripElement.Items.Add(new DockableTab(null, "DockTab1", false));
+			DockPresenterControl singleTabPresenter = new DockPresenterControl();
+			singleTabPresenter.Bounds = new Rectangle(Point.Empty, singleTabPresenter.Size);
+			singleTabPresenter.DockPresenterElement.CaptionElement.Text = "Presenter Preview";
+			singleTabPresenter.DockPresenterElement.TabStripElement.Items.Add(new DockableTab(null, "DockTab1", false));
 
 			ControlStyleBuilderInfo info = new ControlStyleBuilderInfo(
-				dockPresenterCedByDefault1,
-				dockPresenterCedbyDefault2.RootElement
+				presenter,
+				singleTabPresenter.RootElement
 				);
 
 			ControlStyleBuilderInfoList list = new ControlStyleBuilderInfoList();
