@@ -174,10 +174,10 @@ namespace Telerik.WinControls.Docking
 
         public void RaiseActivated(object sender, EventArgs e)
         {
-            ISupportDockingInternal ideskable = sender as ISupportDockingInternal;
-            if (ideskable != null)
+            ISupportDockingInternal supportInternal = sender as ISupportDockingInternal;
+            if (supportInternal != null)
             {
-                ideskable.RaiseActivated(ideskable, e);
+                supportInternal.RaiseActivated(supportInternal, e);
             }
         }
 
