@@ -12,7 +12,7 @@ namespace Telerik.WinControls.Docking
     [ToolboxItem(false)]
     public class DockPresenterControl : RadControl, IDockTarget, IDropTarget, ISupportDockingInternal, ILayoutPresenter
     {
-        private DockPresenterElement dockShimElement;
+        private DockPresenterElement presenterElement;
 
         static DockPresenterControl()
         {
@@ -29,7 +29,7 @@ namespace Telerik.WinControls.Docking
         {
             get
             {
-                return dockShimElement;
+                return presenterElement;
             }
         }
 
@@ -205,10 +205,10 @@ namespace Telerik.WinControls.Docking
 
         protected override void CreateChildItems(RadElement parent)
         {
-            this.dockShimElement = new DockPresenterElement();
-            this.dockShimElement.AutoSizeMode = RadAutoSizeMode.WrapAroundChildren;
-            this.RootElement.Children.Add(this.dockShimElement);
-            base.CreateChildItems(this.dockShimElement);
+            this.presenterElement = new DockPresenterElement();
+            this.presenterElement.AutoSizeMode = RadAutoSizeMode.WrapAroundChildren;
+            this.RootElement.Children.Add(this.presenterElement);
+            base.CreateChildItems(this.presenterElement);
         }
 
     }

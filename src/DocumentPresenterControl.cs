@@ -28,7 +28,7 @@ namespace Telerik.WinControls.Docking
         #endregion
 
         #region Private fields
-        private DocumentPresenterElement dockShimElement;
+        private DocumentPresenterElement presenterElement;
         #endregion
         #region Protected properties
 
@@ -38,7 +38,7 @@ namespace Telerik.WinControls.Docking
         {
             get
             {
-                return this.dockShimElement;
+                return this.presenterElement;
             }
         }
 
@@ -237,10 +237,10 @@ namespace Telerik.WinControls.Docking
         /// </summary>
         protected override void CreateChildItems(RadElement parent)
         {
-            dockShimElement = new DocumentPresenterElement();
-            this.dockShimElement.AutoSizeMode = RadAutoSizeMode.FitToAvailableSize;
-            this.RootElement.Children.Add(this.dockShimElement);
-            base.CreateChildItems(this.dockShimElement);
+            presenterElement = new DocumentPresenterElement();
+            this.presenterElement.AutoSizeMode = RadAutoSizeMode.FitToAvailableSize;
+            this.RootElement.Children.Add(this.presenterElement);
+            base.CreateChildItems(this.presenterElement);
         }
     }
 }
