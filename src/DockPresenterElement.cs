@@ -726,7 +726,7 @@ namespace Telerik.WinControls.Docking
             LayoutList tempList = sender as LayoutList;
             IDockable dockable = sender as IDockable;
 
-            if (list != null && tempList == null && dockable != null && e.DockState != 0 && list.Contains(dockable))
+            if (list != null && tempList == null && dockable != null && e.DockState != DockState.Default && list.Contains(dockable))
             {
                 DockableTab tab = this.GetTabByElement(dockable);
 
