@@ -355,11 +355,11 @@ namespace Telerik.WinControls.Docking
                 {
                     if (((DockableTab)this.TabStripElement.Items[i]).Element.DockState != DockState.Docked && ((DockableTab)this.TabStripElement.Items[i]).Element.DockState != DockState.Floating)
                     {
-                        ((RadElement)this.TabStripElement.Items[i]).Visibility = ElementVisibility.Collapsed;
+                        this.TabStripElement.Items[i].Visibility = ElementVisibility.Collapsed;
                     }
                     else
                     {             
-                        ((RadElement)this.TabStripElement.Items[i]).Visibility = ElementVisibility.Visible;                        
+                        this.TabStripElement.Items[i].Visibility = ElementVisibility.Visible;                        
                         if (this.list.ActiveElement == null || (this.list.ActiveElement.DockState != DockState.Docked && this.list.ActiveElement.DockState != DockState.Floating))
                         {
                             this.list.ActiveElement = ((DockableTab)this.TabStripElement.Items[i]).Element;
