@@ -655,8 +655,8 @@ namespace Telerik.WinControls.Docking
 
             if (list != null && list.Count > 0)
             {                
-                IDockable dumyDockable = list.Count > 0 ? list[0] : null;
-                IDockable activeDockable = list.ActiveElement != null ? list.ActiveElement : dumyDockable;
+                IDockable firstDockable = list.Count > 0 ? list[0] : null;
+                IDockable activeDockable = list.ActiveElement != null ? list.ActiveElement : firstDockable;
                 InitializeCaption(activeDockable);
                 InitializeTab(activeDockable);
                 InitializePresenter(activeDockable);
@@ -672,8 +672,8 @@ namespace Telerik.WinControls.Docking
             {                
                 this.CaptionElement.Deactivate();
 
-                IDockable dumyDockable = list != null && list.Count > 0 ? list[0] : null;
-                IDockable activeDockable = list != null && list.ActiveElement != null ? list.ActiveElement : dumyDockable;                
+                IDockable firstDockable = list != null && list.Count > 0 ? list[0] : null;
+                IDockable activeDockable = list != null && list.ActiveElement != null ? list.ActiveElement : firstDockable;                
                 RaiseDeactivated(activeDockable, EventArgs.Empty);
                 isActive = false;
             }
