@@ -229,7 +229,7 @@ namespace Telerik.WinControls.Docking
         }
 
 
-        void Items_ItemsChanged(RadItemCollection changed, RadItem tartet, ItemsChangeOperation operation)
+        void Items_ItemsChanged(RadItemCollection changed, RadItem target, ItemsChangeOperation operation)
         {
             UnWireEvents();
 
