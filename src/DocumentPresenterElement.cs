@@ -250,7 +250,7 @@ namespace Telerik.WinControls.Docking
                 item.Text = "Document";
                 item.TextImageRelation = TextImageRelation.ImageBeforeText;
                 item.ToolTipText = null;
-                item.Text = ((RadItem)tabStripElement.Items[i]).Text;
+                item.Text = tabStripElement.Items[i].Text;
                 item.Tag = tabStripElement .Items[i];
                 dropDownButton.Items.Add(item);
             }
