@@ -355,11 +355,11 @@ namespace Telerik.WinControls.Docking
                 {
                     if (((DockableTab)this.TabStripElement.Items[i]).Element.DockState != DockState.Docked && ((DockableTab)this.TabStripElement.Items[i]).Element.DockState != DockState.Floating)
                     {
-                        ((RadElement)this.TabStripElement.Items[i]).Visibility = ElementVisibility.Collapsed;
+                        this.TabStripElement.Items[i].Visibility = ElementVisibility.Collapsed;
                     }
                     else
                     {             
-                        ((RadElement)this.TabStripElement.Items[i]).Visibility = ElementVisibility.Visible;                        
+                        this.TabStripElement.Items[i].Visibility = ElementVisibility.Visible;                        
                         if (this.list.ActiveElement == null || (this.list.ActiveElement.DockState != DockState.Docked && this.list.ActiveElement.DockState != DockState.Floating))
                         {
                             this.list.ActiveElement = ((DockableTab)this.TabStripElement.Items[i]).Element;
@@ -655,8 +655,8 @@ namespace Telerik.WinControls.Docking
 
             if (list != null && list.Count > 0)
             {                
-                IDockable dumyDockable = list.Count > 0 ? list[0] : null;
-                IDockable activeDockable = list.ActiveElement != null ? list.ActiveElement : dumyDockable;
+                IDockable firstDockable = list.Count > 0 ? list[0] : null;
+                IDockable activeDockable = list.ActiveElement != null ? list.ActiveElement : firstDockable;
                 InitializeCaption(activeDockable);
                 InitializeTab(activeDockable);
                 InitializePresenter(activeDockable);
@@ -672,8 +672,8 @@ namespace Telerik.WinControls.Docking
             {                
                 this.CaptionElement.Deactivate();
 
-                IDockable dumyDockable = list != null && list.Count > 0 ? list[0] : null;
-                IDockable activeDockable = list != null && list.ActiveElement != null ? list.ActiveElement : dumyDockable;                
+                IDockable firstDockable = list != null && list.Count > 0 ? list[0] : null;
+                IDockable activeDockable = list != null && list.ActiveElement != null ? list.ActiveElement : firstDockable;                
                 RaiseDeactivated(activeDockable, EventArgs.Empty);
                 isActive = false;
             }
@@ -726,7 +726,7 @@ namespace Telerik.WinControls.Docking
             LayoutList tempList = sender as LayoutList;
             IDockable dockable = sender as IDockable;
 
-            if (list != null && tempList == null && dockable != null && e.DockState != 0 && list.Contains(dockable))
+            if (list != null && tempList == null && dockable != null && e.DockState != DockState.Default && list.Contains(dockable))
             {
                 DockableTab tab = this.GetTabByElement(dockable);
 
