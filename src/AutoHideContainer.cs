@@ -137,19 +137,19 @@ namespace Telerik.WinControls.Docking {
 			tabStripHashTable = new System.Collections.Generic.Dictionary<string, AutoHideTabStrip>(AUTOHIDE_STRIPS_COUNT);
 
 			tabStripHashTable.Add("Left", new AutoHideTabStrip(DockStyle.Left));
-			((RadControl)tabStripHashTable["Left"]).BeginInit(); ((RadControl)tabStripHashTable["Left"]).EndInit();
+			tabStripHashTable["Left"].BeginInit(); tabStripHashTable["Left"].EndInit();
 			this.Controls.Add(tabStripHashTable["Left"]);
 
 			tabStripHashTable.Add("Right", new AutoHideTabStrip(DockStyle.Right));
-			((RadControl)tabStripHashTable["Right"]).BeginInit(); ((RadControl)tabStripHashTable["Right"]).EndInit();
+			tabStripHashTable["Right"].BeginInit(); tabStripHashTable["Right"].EndInit();
 			this.Controls.Add(tabStripHashTable["Right"]);
 
 			tabStripHashTable.Add("Top", new AutoHideTabStrip(DockStyle.Top));
-			((RadControl)tabStripHashTable["Top"]).BeginInit(); ((RadControl)tabStripHashTable["Top"]).EndInit();
+			tabStripHashTable["Top"].BeginInit(); tabStripHashTable["Top"].EndInit();
 			this.Controls.Add(tabStripHashTable["Top"]);
 
 			tabStripHashTable.Add("Bottom", new AutoHideTabStrip(DockStyle.Bottom));
-			((RadControl)tabStripHashTable["Bottom"]).BeginInit(); ((RadControl)tabStripHashTable["Bottom"]).EndInit();
+			tabStripHashTable["Bottom"].BeginInit(); tabStripHashTable["Bottom"].EndInit();
 			this.Controls.Add(tabStripHashTable["Bottom"]);
 
 			foreach(AutoHideTabStrip tabStrip in tabStripHashTable.Values)
@@ -691,7 +691,7 @@ namespace Telerik.WinControls.Docking {
 		#region Event Handlers
 		private void TabStripElement_TabClicked(object sender, TabEventArgs args)
 		{
-			this.activeTab = (TabItem)args.TabItem;
+			this.activeTab = args.TabItem;
 
 			if(popup.Tab != null && popup.Tab.Content != null)
 				popup.Active = popup.Tab.Content.Focus();
@@ -706,7 +706,7 @@ namespace Telerik.WinControls.Docking {
 				hoverTimer.Tag = args.TabItem;
 
 
-				if(popup.Visible && popup.Tab != null && ((AutoHideTab)((TabItem)args.TabItem).Tag).Content == popup.Tab.Content)
+				if(popup.Visible && popup.Tab != null && ((AutoHideTab)args.TabItem.Tag).Content == popup.Tab.Content)
 				{
 					return;
 				}
@@ -742,7 +742,7 @@ namespace Telerik.WinControls.Docking {
 
 			if(hoverTimer.Tag != null)
 			{
-				TabItem tab = (TabItem)hoverTimer.Tag as TabItem;
+				TabItem tab = (TabItem)hoverTimer.Tag;
 			
 				popup.Dock = ((AutoHideTabStrip)tab.ElementTree.Control).Dock;
 				popup.Tab  = tab.Tag as AutoHideTab;
