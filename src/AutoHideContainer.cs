@@ -640,9 +640,9 @@ namespace Telerik.WinControls.Docking {
 
 		private Rectangle GetPopupRectangle(TabItem tab)
 		{
-			AutoHideTab t = tab.Tag as AutoHideTab;
+			AutoHideTab autoHideTab = tab.Tag as AutoHideTab;
 
-			if(t == null)
+			if(autoHideTab == null)
 				return Rectangle.Empty;
 
 			Rectangle bounds = this.Bounds;
@@ -652,7 +652,7 @@ namespace Telerik.WinControls.Docking {
 			int bottom = tabStripHashTable["Bottom"].Visible ? bounds.Bottom - tabStripHashTable["Bottom"].Height : bounds.Bottom;
 
 			Size size = new Size(this.Bounds.Width / 3, this.Bounds.Height / 3);
-			DockWindow window = t.Content as DockWindow;
+			DockWindow window = autoHideTab.Content as DockWindow;
 
 			if(window != null)
 			{
