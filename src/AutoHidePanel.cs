@@ -263,9 +263,9 @@ namespace Telerik.WinControls.Docking
                         newSplitterDistance = Parent.PointToClient(Control.MousePosition).Y;
                     }
 
-                    int minSize = (Dock == DockStyle.Left || Dock == DockStyle.Right) ? this.Tab.Content.Size.Width : this.Tab.Content.Size.Height;
+                    int contentSize = (Dock == DockStyle.Left || Dock == DockStyle.Right) ? this.Tab.Content.Size.Width : this.Tab.Content.Size.Height;
                     int shrink = (Dock == DockStyle.Left || Dock == DockStyle.Top) ? beginSplitterDistance - newSplitterDistance : newSplitterDistance - beginSplitterDistance;
-                    if (shrink > 0 && this.Tab.Content is DockWindow && ((DockWindow)this.Tab.Content).MinSize > minSize - shrink)
+                    if (shrink > 0 && this.Tab.Content is DockWindow && ((DockWindow)this.Tab.Content).MinSize > contentSize - shrink)
                     {
                         newSplitterDistance = splitterDistance;
                     }
