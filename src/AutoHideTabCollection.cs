@@ -144,7 +144,7 @@ namespace Telerik.WinControls.Docking
             
             for (int i = 0; i < tabGroup.TabStrip.Items.Count; i++)
             {
-                if ((object)tabGroup.TabStrip.Items[i].Tag == (object)item)
+                if (tabGroup.TabStrip.Items[i].Tag == item)
                     itemsToRemove.Add(tabGroup.TabStrip.Items[i] as Telerik.WinControls.UI.TabItem);
             }
 

@@ -260,7 +260,7 @@ namespace Telerik.WinControls.Docking
             {
                 for (int j = 0; j < item.Tabs.Count; j++)
                 {
-                    if ((object)tabStrip.Items[i].Tag == (object)item.Tabs[j])
+                    if (tabStrip.Items[i].Tag == item.Tabs[j])
                         itemsToRemove.Add(tabStrip.Items[i] as Telerik.WinControls.UI.TabItem);
                 }
             }
