@@ -281,7 +281,7 @@ namespace Telerik.WinControls.Docking
 
 
 				if ( draggedInstance is Control )
-					((Control) (object) draggedInstance).Cursor = Cursors.Default;
+					((Control) draggedInstance).Cursor = Cursors.Default;
 
 				isRealDrag = false;
 				
@@ -405,9 +405,7 @@ namespace Telerik.WinControls.Docking
 		/// <param name="immediateDrag">Should dragging for real should start immediately or after the mouse has traveled the distance defined by SystemInformation.DragSize.</param>
 		public void BeginDrag(Point mousePosition, IDraggable draggedInstance, ILayoutPresenter presenter, bool immediateDrag)
 		{
-            IDraggable dragged = draggedInstance;
-
-			if ( this.draggedInstance != null && this.draggedInstance != dragged )
+			if ( this.draggedInstance != null && this.draggedInstance != draggedInstance )
 			{
 				CancelDrag();
 			}
@@ -504,9 +502,7 @@ namespace Telerik.WinControls.Docking
 		{
 			try
 			{				
-                IDraggable dragged = draggedInstance;
-                
-				if  ( this.draggedInstance != null && this.draggedInstance != dragged )
+				if  ( this.draggedInstance != null && this.draggedInstance != draggedInstance )
 				{
 					CancelDrag();
 					return;
@@ -514,8 +510,7 @@ namespace Telerik.WinControls.Docking
 
 				this.draggedInstance = draggedInstance;
 
-				Control instance = null;
-				instance = draggedInstance as Control;
+				Control instance = draggedInstance as Control;
 
                 if (dockingHintsType == DockingHintsType.TranslucentGhostRectangle && instance != null)
                     InitializeOutlineForm(draggedInstanceImage);
@@ -639,7 +634,6 @@ namespace Telerik.WinControls.Docking
 
 			int message = msg.Msg;
 			int wParam = (int)msg.WParam.ToInt64();
-            int lParam = (int)msg.LParam.ToInt64();
 
 			Keys keyData = (Keys) wParam;
 
