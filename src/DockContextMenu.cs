@@ -505,12 +505,12 @@ namespace Telerik.WinControls.Docking
                 && sender is DockMenuItem
                 && (sender as DockMenuItem).DockState != DockState.Default)
             {
-                DockingChangedEventArgs oldArgs = new DockingChangedEventArgs(
+                DockingChangedEventArgs args = new DockingChangedEventArgs(
                 (sender as DockMenuItem).DockState,
                 this.dockable.DockState,
                 this.dockable);
                 (this.dockable.DockManager as DockingManager).CallDockingStateChanged(
-                    this.dockable, oldArgs);
+                    this.dockable, args);
             }
         }
         #endregion
