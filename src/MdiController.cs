@@ -143,31 +143,31 @@ namespace Telerik.WinControls.Docking
         /// <param name="e"></param>
         void form_MdiChildActivate(object sender, EventArgs e)
         {
-            Form form = this.form.ActiveMdiChild;
-            if (form != null)
-                manager.OnMdiChildActivateInternal(form, e);
+            Form mdiChild = this.form.ActiveMdiChild;
+            if (mdiChild != null)
+                manager.OnMdiChildActivateInternal(mdiChild, e);
 
             for (int i = 0; i < manager.Documents.Count; i++)
             {
-                if (manager.Documents[i] is DocumentPane && ((DocumentPane)manager.Documents[i]).MdiChildInternal == form)
+                if (manager.Documents[i] is DocumentPane && ((DocumentPane)manager.Documents[i]).MdiChildInternal == mdiChild)
                     return;
             }
 
-            if (form != null && !form.IsDisposed)
+            if (mdiChild != null && !mdiChild.IsDisposed)
             {
-                form.FormBorderStyle = FormBorderStyle.None;
-                form.Dock = DockStyle.Fill;
+                mdiChild.FormBorderStyle = FormBorderStyle.None;
+                mdiChild.Dock = DockStyle.Fill;
 
                 DocumentPane documentPane = new DocumentPane();
-                documentPane.Text = form.Text;
+                documentPane.Text = mdiChild.Text;
                 manager.SetDocument(documentPane);
-                documentPane.MdiChildInternal = form;
+                documentPane.MdiChildInternal = mdiChild;
 
                 //Reparent the form to the document content...
                 if (this.tdiContainer) //...for TDI docking style
                 {
-                    while (form.Controls.Count > 0)
-                        documentPane.Controls.Add(form.Controls[0]);
+                    while (mdiChild.Controls.Count > 0)
+                        documentPane.Controls.Add(mdiChild.Controls[0]);
                 }//...for MDI docking style
                 else
                 {
