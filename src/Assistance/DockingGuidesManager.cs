@@ -111,7 +111,7 @@ namespace Telerik.WinControls.Docking.Assistance
 
             for (int i = 0; i < guides.Count; i++)
             {
-                dockingManager.ParentForm.AddOwnedForm((Form) guides[i]);
+                dockingManager.ParentForm.AddOwnedForm(guides[i]);
 
                 if (themeName != string.Empty)
                 {
@@ -262,7 +262,6 @@ namespace Telerik.WinControls.Docking.Assistance
 		internal void ProcessDockingGuides()
 		{
             InitializeDockingGuides();
-            Point pt = Control.MousePosition;
 
 			if ( dockingManager != null && dockingManager.EnableDockingGuides )
 			{
@@ -323,7 +322,6 @@ namespace Telerik.WinControls.Docking.Assistance
         internal void ProcessDockingGuides(DockState dockState)
         {
             InitializeDockingGuides();
-            Point pt = Control.MousePosition;
 
             if (dockingManager != null && dockingManager.EnableDockingGuides)
             {
@@ -471,12 +469,10 @@ namespace Telerik.WinControls.Docking.Assistance
 			Form hostUnderGuides = dockingManager.PrimarySite.HostForm;
 			if ( hostUnderGuides != null && hostUnderGuides.IsHandleCreated && !hostUnderGuides.IsDisposed )
 			{
-				Form form1;
 				foreach (Form form in hostUnderGuides.OwnedForms)
 				{
-					form1 = form;
-					if ( form1 != null && form1.IsHandleCreated && !form1.IsDisposed )
-						form1.Update(); 
+					if ( form != null && form.IsHandleCreated && !form.IsDisposed )
+						form.Update(); 
 				}
 			}
 		}
