@@ -300,10 +300,10 @@ namespace Telerik.WinControls.Docking.Assistance
 						guidesToHide |= DockingGuidesType.HostGuides;
 					}
 
-					bool displayTargetGuides = ( guidesToDisplay & DockingGuidesType.TargetGuides ) == 0;
+					bool hideTargetGuides = ( guidesToDisplay & DockingGuidesType.TargetGuides ) == 0;
 					bool isDisplayingTargetGuides = IsDisplayingGuides(DockingGuidesType.TargetGuides);
 
-					if ( displayTargetGuides && isDisplayingTargetGuides ) //hint type should include target guides
+					if ( hideTargetGuides && isDisplayingTargetGuides ) //hint type should include target guides
 					{
 						guidesToHide |= DockingGuidesType.TargetGuides;
 					}
@@ -360,10 +360,10 @@ namespace Telerik.WinControls.Docking.Assistance
                         guidesToHide |= DockingGuidesType.HostGuides;
                     }
 
-                    bool displayTargetGuides = (guidesToDisplay & DockingGuidesType.TargetGuides) == 0;
+                    bool hideTargetGuides = (guidesToDisplay & DockingGuidesType.TargetGuides) == 0;
                     bool isDisplayingTargetGuides = IsDisplayingGuides(DockingGuidesType.TargetGuides);
 
-                    if (displayTargetGuides && isDisplayingTargetGuides)//hint type should include target guides
+                    if (hideTargetGuides && isDisplayingTargetGuides)//hint type should include target guides
                     {
                         guidesToHide |= DockingGuidesType.TargetGuides;
                     }
