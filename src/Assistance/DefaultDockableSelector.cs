@@ -23,7 +23,7 @@ namespace Telerik.WinControls.Docking.Assistance
         public DefaultDockableSelector()
         {
             InitializeComponent();
-            this.radDockableSelector1.List.ItemClicked += new RadListViewEventHandler(radListView1_ItemClicked);
+            this.radDockableSelector1.List.ItemClicked += new RadListViewEventHandler(List_ItemClicked);
             this.radDockableSelector1.List.ItemSelected += new RadListViewEventHandler(List_ItemSelected);
 
         }
@@ -91,7 +91,7 @@ namespace Telerik.WinControls.Docking.Assistance
                     this.radDockableSelector1.Description.Title = "";
                     this.radDockableSelector1.Description.Description = "";
 
-                    bool nextItemSelected = false;
+                    bool activeItemSelected = false;
                     
                     DockableWindowCollection dockingWindows =
                         this.dockingManager.GetManagedDockables(
@@ -104,10 +104,10 @@ namespace Telerik.WinControls.Docking.Assistance
                         if (dockable == this.dockingManager.PrimarySite.Active)
                         {
                             this.radDockableSelector1.List.SelectedItem = listViewItem;
-                            nextItemSelected = true;
+                            activeItemSelected = true;
                         }
                     }
-                    if (!nextItemSelected && this.radDockableSelector1.List.Items.Count > 0)
+                    if (!activeItemSelected && this.radDockableSelector1.List.Items.Count > 0)
                     {
                         this.radDockableSelector1.List.SelectedIndex = 0;
                     }
@@ -116,7 +116,7 @@ namespace Telerik.WinControls.Docking.Assistance
         }
 
 
-        void radListView1_ItemClicked(object sender, RadListViewItem item)
+        void List_ItemClicked(object sender, RadListViewItem item)
         {
             this.HideSelector(true);
         }
@@ -124,7 +124,7 @@ namespace Telerik.WinControls.Docking.Assistance
 
         protected override void Dispose(bool disposing)
         {
-            this.radDockableSelector1.List.ItemClicked -= new RadListViewEventHandler(this.radListView1_ItemClicked);
+            this.radDockableSelector1.List.ItemClicked -= new RadListViewEventHandler(this.List_ItemClicked);
             this.radDockableSelector1.List.ItemSelected -= new RadListViewEventHandler(this.List_ItemSelected);
             if (disposing && (components != null))
             {
