@@ -123,7 +123,7 @@ namespace Telerik.WinControls.Docking.Tests
                 panel.Activate();
 
                 // Mono tells the TextBox's parent of a press in it with WM_PARENTNOTIFY
-                Message press = Message.Create(document.Handle, 0x0210, (IntPtr)0x0201, IntPtr.Zero);
+                Message press = Message.Create(document.Handle, 0x0210, (IntPtr)WindowMessages.WM_LBUTTONDOWN, IntPtr.Zero);
                 typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(document, new object[] { press });
                 Assert.True(Presenter(document).IsActive);
                 Assert.False(panel.DefaultPresenter.IsActive);

@@ -304,7 +304,7 @@ namespace Telerik.WinControls.Docking.Tests
 
                 BeginDrag(shown, output, true);
                 MoveTo(shown, Center(ScreenBounds(Presenter(tools))));
-                Message escape = Message.Create(shown.Form.Handle, 0x0100, (System.IntPtr)Keys.Escape, System.IntPtr.Zero);
+                Message escape = Message.Create(shown.Form.Handle, WindowMessages.WM_KEYDOWN, (System.IntPtr)Keys.Escape, System.IntPtr.Zero);
                 ((IMessageFilter)Dragger(shown)).PreFilterMessage(ref escape);
                 Dragger(shown).EndDrag(Cursor.Position);
                 shown.Pump();
