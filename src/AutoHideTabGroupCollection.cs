@@ -125,14 +125,8 @@ namespace Telerik.WinControls.Docking
             }
             set
             {
-                AutoHideTabGroup item = items[index];
-                this.RemoveTabStripItem(item);
-                items[index] = value;
-                this.AddTabStripItem(value);
-                if (GroupRemoved != null)
-                    GroupRemoved(this, new AutoHideTabGroupEventArgs(item));
-                if (GroupAdded != null)
-                    GroupAdded(this, new AutoHideTabGroupEventArgs(value));
+                this.RemoveAt(index);
+                this.Insert(index, value);
             }
         }
 
