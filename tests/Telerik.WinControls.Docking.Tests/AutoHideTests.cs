@@ -42,6 +42,16 @@ namespace Telerik.WinControls.Docking.Tests
             Wait(600);
         }
 
+        /// <summary>Docks the window at a side, auto-hides it and slides it out by hovering its tab.</summary>
+        private static AutoHidePanel SlideOut(ShownForm shown, DockPanel window, DockPosition position, DockStyle side)
+        {
+            shown.Manager.SetDock(window, position);
+            shown.Manager.Hide(window, true);
+            shown.Pump();
+            Hover(Strip(shown.Manager, side), new Point(10, 25));
+            return shown.Manager.AutoHidePanel;
+        }
+
         [Fact]
         public void AutoHideMovesThePresentersWindowsToTabsOnTheStripOfItsSide()
         {
@@ -106,12 +116,8 @@ namespace Telerik.WinControls.Docking.Tests
             using (ShownForm shown = new ShownForm())
             {
                 DockPanel explorer = shown.Panel("Explorer");
-                shown.Manager.SetDock(explorer, DockPosition.Left);
-                shown.Manager.Hide(explorer, true);
-                shown.Pump();
+                AutoHidePanel panel = SlideOut(shown, explorer, DockPosition.Left, DockStyle.Left);
                 AutoHideTabStrip strip = Strip(shown.Manager, DockStyle.Left);
-                AutoHidePanel panel = shown.Manager.AutoHidePanel;
-                Hover(strip, new Point(10, 25));
                 int width = panel.Width;
 
                 Point grip = new Point(width - 2, 100);
@@ -136,11 +142,7 @@ namespace Telerik.WinControls.Docking.Tests
             using (ShownForm shown = new ShownForm())
             {
                 DockPanel explorer = shown.Panel("Explorer");
-                shown.Manager.SetDock(explorer, DockPosition.Left);
-                shown.Manager.Hide(explorer, true);
-                shown.Pump();
-                AutoHidePanel panel = shown.Manager.AutoHidePanel;
-                Hover(Strip(shown.Manager, DockStyle.Left), new Point(10, 25));
+                AutoHidePanel panel = SlideOut(shown, explorer, DockPosition.Left, DockStyle.Left);
                 Size size = panel.Size;
 
                 Point grip = new Point(size.Width - 2, 100);
@@ -159,11 +161,7 @@ namespace Telerik.WinControls.Docking.Tests
                 shown.Form.Width = 620;
                 DockPanel props = shown.Panel("Props");
                 props.MinSize = 100;
-                shown.Manager.SetDock(props, DockPosition.Right);
-                shown.Manager.Hide(props, true);
-                shown.Pump();
-                AutoHidePanel panel = shown.Manager.AutoHidePanel;
-                Hover(Strip(shown.Manager, DockStyle.Right), new Point(10, 25));
+                AutoHidePanel panel = SlideOut(shown, props, DockPosition.Right, DockStyle.Right);
                 int width = panel.Width;
 
                 Point grip = new Point(2, 100);
@@ -182,11 +180,7 @@ namespace Telerik.WinControls.Docking.Tests
             using (ShownForm shown = new ShownForm())
             {
                 DockPanel explorer = shown.Panel("Explorer");
-                shown.Manager.SetDock(explorer, DockPosition.Left);
-                shown.Manager.Hide(explorer, true);
-                shown.Pump();
-                AutoHidePanel panel = shown.Manager.AutoHidePanel;
-                Hover(Strip(shown.Manager, DockStyle.Left), new Point(10, 25));
+                AutoHidePanel panel = SlideOut(shown, explorer, DockPosition.Left, DockStyle.Left);
 
                 // on a press Windows sends the panel WM_MOUSEACTIVATE (Mono does not)
                 Cursor.Position = panel.PointToScreen(new Point(panel.Width - 10, 100));
@@ -272,10 +266,7 @@ namespace Telerik.WinControls.Docking.Tests
             using (ShownForm shown = new ShownForm())
             {
                 DockPanel explorer = shown.Panel("Explorer");
-                shown.Manager.SetDock(explorer, DockPosition.Left);
-                shown.Manager.Hide(explorer, true);
-                shown.Pump();
-                Hover(Strip(shown.Manager, DockStyle.Left), new Point(10, 25));
+                SlideOut(shown, explorer, DockPosition.Left, DockStyle.Left);
                 Assert.True(shown.Manager.AutoHidePanel.Visible);
 
                 shown.Manager.Reset();
